@@ -1,0 +1,1242 @@
+using System;
+using System.Data;
+using System.Xml;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Net;
+using System.Web;
+using System.IO;
+using System.Text;
+using System.Threading;
+using System.Runtime.CompilerServices;
+using Newtonsoft.Json.Linq;
+
+
+/////////////////////////////////////////////////////////////
+using RegexHelper = Obremex.CommonLib.Util.RegexHelper;
+using StringHelper = Obremex.CommonLib.Util.StringHelper;
+using FileHelper = Obremex.CommonLib.IO.File;
+using PathHelper = Obremex.CommonLib.IO.Path;
+using WebRequestHelper = Obremex.CommonLib.Net.WebRequestHelper;
+using ExcelIOHelper = Obremex.CommonLib.Util.ExcelIOHelper;
+using PIWebRequest = Obremex.CommonLib.Net.PIWebRequest;
+using Log = Obremex.CommonLib.App.Log;
+using AppGlobal = Obremex.CommonLib.App.Global;
+
+
+
+
+/////////////////////////////////////////////////////////////
+namespace Obremex.QQAlbumBatchDownload.Gather
+{
+    /// <summary>
+    /// One instance drives a single signed-in session. It holds the cookie container, the script
+    /// host used for request tokens, and the request object whose headers are set before each call.
+    /// execute runs the steps: server info, album list, photo lists, downloads, reports.
+    /// </summary>
+    public class QQSpaceExSite
+    {
+        public QQSpaceExSite()
+        {
+            this.cc = new CookieContainer();
+        }
+        
+        #region 属性
+
+        public string cookie_string = "";
+        public string LastMessage { get; set; }
+        public PIWebRequest webRequest = new PIWebRequest();
+        public MSScriptControl.ScriptControl MSScriptControl { get; set; }
+        public string ErrorMessage { get; set; }
+        public CookieContainer cc { get; set; }
+        public bool HasRight { get; set; }
+
+        #endregion
+        
+        #region 初始化
+
+        // 网站初始化
+        public bool Init()
+        {
+            // The script host runs the bundled library that supplies getACSRFToken, getHash33,
+            // loadfile and ptui_getuin. Init must succeed before any task runs, otherwise
+            // MSScriptControl is null.
+            this.MSScriptControl = new MSScriptControl.ScriptControlClass();
+            // The safe subset limits the script to objects marked safe for scripting.
+            this.MSScriptControl.UseSafeSubset = true;
+            this.MSScriptControl.Language = "javascript";
+
+            Log.OutputInfo("scriptSite初始化。");
+            string jsfile = string.Format(@"{0}\GatherSite\QQSpaceEx\qzfl.v1.2.min.js", System.Windows.Forms.Application.StartupPath);
+            bool flag = AddCodeFromFile(jsfile);
+            Log.OutputInfo("scriptSite初始化结束。");
+
+            return flag;
+        }
+
+        // 从文件获取脚本代码
+        public bool AddCodeFromFile(string filename)
+        {
+            // A missing script file is reported to the user and the log, and it makes Init return
+            // false.
+            if (!File.Exists(filename))
+            {
+                GatherManager.Instance.mq.AddInfo("请指定脚本文件路径", true);
+
+                Log.OutputError(filename + "文件不存在。");
+                return false;
+            }
+
+            string str = FileHelper.readEntireFileContent(filename);
+            this.MSScriptControl.AddCode(str);
+            return true;
+        }
+
+        // ========================================= 添加方法
+        public string getCookieString(string domain)
+        {
+            string str = "";
+            // GetCookies also returns cookies set for parent domains such as ".qq.com" when they
+            // match this host.
+            foreach (Cookie cook in cc.GetCookies(new Uri("http://" + domain)))
+            {
+                // The decoded value is written back into the container, so each later call decodes
+                // the stored value again.
+                cook.Value = System.Web.HttpUtility.UrlDecode(cook.Value);
+                // The result is "name=value; " pairs with a trailing "; ", or an empty string when
+                // no cookie matches.
+                str += string.Format("{0}={1}; ", cook.Name, cook.Value);
+            }
+            return str;
+        }
+
+        public string getCookieValue(string domain, string name)
+        {
+            string str = "";
+            foreach (Cookie cook in cc.GetCookies(new Uri("http://" + domain)))
+            {
+                if (cook.Name == name)
+                {
+                    str = System.Web.HttpUtility.UrlDecode(cook.Value);
+                    break;
+                }
+            }
+            return str;
+        }
+
+        /// <summary>
+        /// This replaces | : * / \ ? with "_", removes line breaks and tabs, and drops every
+        /// occurrence of "return", even inside words: "preturned" becomes "ped".
+        /// </summary>
+        public static string CheckName(string name)
+        {
+            name = name.Replace("|", "_"); // 当文件名中有 | 时，windows无法识别  
+            name = name.Replace(":", "_"); // 当文件名中有 : . 时，windows无法识别  
+            name = name.Replace("*", "_"); // 当文件名中有 *时，windows无法识别  
+            name = name.Replace("/", "_"); // 当文件名中有 / . 时，windows无法识别  
+            name = name.Replace("\\", "_");
+            name = name.Replace("?", "_");
+
+            // "\r\n" is removed before "\n" so that no lone "\r" is left behind from a pair.
+            name = name.Replace("\r\n", "");
+            name = name.Replace("\n", "");
+            name = name.Replace("\t", "");
+            name = name.Replace("return", "");
+            return name;
+        }
+        
+        #endregion
+
+        /////////////////////////////////////////////////////////////
+        
+        // 执行任务
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool execute(GatherTask task)
+        {
+            try
+            {
+                // The manager's shared cookie container replaces any container set by Login on
+                // this instance.
+                cc = GatherManager.Instance.cc;
+
+                // Counts and album lists are reset per run, because appendAlbums reads task.Albums
+                // when writing the reports.
+                task.NewPhotoCount = 0;
+
+                foreach (QQSpaceExAlbum album in task.Albums)
+                {
+                    album.Photos.Clear();
+                }
+                task.Albums.Clear();
+
+                //---------------
+                if (!getDownloadInfo(task))
+                {
+                    return false;
+                }
+
+                //---------------
+                List<QQSpaceExAlbum> albums = getAlbumList(task); //获取专辑列表
+                task.PhotoCount = 0;
+
+                //--------------
+                foreach (QQSpaceExAlbum album in albums)
+                {
+                    //---------------
+                    if (!GatherManager.Instance.EnableRunTask)
+                    {
+                        break;
+                    }
+
+                    //---------------
+                    if (!getPhotoList(task, album))
+                    {
+                        // After a false result, downloads and reports still run for the albums
+                        // gathered so far.
+                        GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "启用风险规避，不再加载相片列表");
+                        break;
+                    }
+
+                    task.PhotoCount += album.Photos.Count;
+                }
+
+                //------------------
+                downloadPhotos(task, albums);
+
+                //---------
+                saveResult(task, albums);
+            }
+            catch (Exception ex)
+            {
+                task.remark = "运行异常中断";
+                GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "启用风险规避，不再加载相片列表");
+                Log.OutputException(ex);
+            }
+
+            return true;
+        }
+
+        // 登录
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool Login(string loginedQQ)
+        {
+            string url = string.Format("http://qzone.qq.com/?qq={0}", loginedQQ);
+            WebLoginForm loginForm = new WebLoginForm(url);
+            loginForm.domain = "qq.com";
+            loginForm.cookie_domains.Add(".qzone.qq.com");
+            loginForm.cookie_domains.Add(".qq.com");
+            loginForm.cookie_domains.Add(".qzoneapp.qq.com");
+
+            if (loginForm.ShowDialog() == DialogResult.OK)
+            {
+                cc = loginForm.cc;
+                
+                webRequest.IsUserProxy = false;
+                // An empty Accept-Encoding is sent, and the Cookie header is built from the
+                // container by hand rather than by the request object.
+                webRequest.SetHeaderValue("Accept-Encoding", "");
+                webRequest.IsManualPostCookie = true;
+                webRequest.SetHeaderValue("Cookie", getCookieString("qq.com"));
+
+                foreach (Cookie ct in cc.GetCookies(new Uri("http://qq.com")))
+                {
+                    if (ct.Name == "pt2gguin")
+                    {
+                        // This collects the leading run of '0' and 'o' characters, then removes
+                        // that text from the value, so "o0012345" becomes "12345".
+                        string star = "";
+                        foreach (char ch in ct.Value)
+                        {
+                            if (ch == '0' || ch == 'o')
+                            {
+                                star += ch;
+                                continue;
+                            }
+
+                            break;
+                        }
+
+                        loginedQQ = ct.Value.Replace(star, "");
+                        break;
+                    }
+                }
+
+                return true;
+            }
+
+            return false;
+        }
+
+        // 获取下载配置信息
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private bool getDownloadInfo(GatherTask task)
+        {
+            task.status = GatherStatus.Spider;
+            task.remark = string.Format("获取下载配置信息。");
+            GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "获取相册列表，如老万们返回是联通的情况请反复刷新任务。");
+
+            string url = string.Format("http://b59502339ede2e2f072b96af37ac8105.qzone.qq.com/cgi-bin/cardshow2/dispatcher?up=1&g_tk=&uin={0}", task.TargetQQ);
+            Log.OutputInfo("getDownloadInfo.url." + url);
+
+            string result = WebRequestHelper.getStringDataFromUrl(url, "", null, true);
+            Log.OutputInfo("result."+result);
+
+            // An empty response leaves the domains as they were, and the method still returns
+            // true. A missing node throws NullReferenceException, which is caught in execute.
+            if (!string.IsNullOrEmpty(result))
+            {
+                XmlDocument doc = new XmlDocument();
+                // A null resolver stops the parser from fetching external DTDs or entities named
+                // in the response.
+                doc.XmlResolver = null;
+
+                Log.OutputInfo("result.");
+                doc.LoadXml(result);
+
+                // dispatch_serv names the import_sec entry that holds each card's URL. All three
+                // domains are taken from that same entry name.
+                XmlNode node = doc.SelectSingleNode("instance/template/@dispatch_serv");
+
+                XmlNode node2 = doc.SelectSingleNode(string.Format("instance/cardset/card[@id=\"qzone_photo_panalbum\"]/data/imports/import_sec[@name=\"{0}\"]/@url", node.InnerText));
+                task.AlbumDomain = node2.InnerText;
+
+                XmlNode node3 = doc.SelectSingleNode(string.Format("instance/cardset/card[@id=\"qzone_photo_panphotolist\"]/data/imports/import_sec[@name=\"{0}\"]/@url", node.InnerText));
+                task.PhotoListDomain = node3.InnerText;
+
+                XmlNode node4 = doc.SelectSingleNode(string.Format("instance/cardset/card[@id=\"qzone_photo_panphotodata\"]/data/imports/import_sec[@name=\"{0}\"]/@url", node.InnerText));
+                task.PhotoDomain = node4.InnerText;
+
+                // IDC机房编号
+                XmlNode node5 = doc.SelectSingleNode("instance/cardset/idcno");
+                task.IdcNo = node5.InnerText;
+            }
+
+            return true;
+        }
+
+        // 获取专辑列表
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private List<QQSpaceExAlbum> getAlbumList(GatherTask task)
+        {
+            task.status = GatherStatus.Spider;
+            List<QQSpaceExAlbum> list = new List<QQSpaceExAlbum>();
+            LastMessage = "正在获取相册列表..."; 
+
+            string skey = "";
+            foreach (Cookie ct in cc.GetCookies(new Uri("http://qzone.qq.com")))
+            {
+                if (ct.Name == "skey")
+                {
+                    skey = System.Web.HttpUtility.UrlDecode(ct.Value);
+                    break;
+                }
+            }
+
+            object[] args = new object[] { skey };
+            // g_tk is computed by the loaded script from the skey cookie. Without that cookie,
+            // skey stays empty.
+            var g_tk = this.MSScriptControl.Run("getACSRFToken", ref args);
+            string url = "";
+
+            // {3} (g_tk) is used twice, and {0} is the album domain taken from getDownloadInfo.
+            url = string.Format("{0}/cgi-bin/fcg_list_album_v3?g_tk={3}&callback=shine0_Callback&t={3}&hostUin={1}&uin={2}&appid=4&inCharset=utf-8&outCharset=utf-8&source=qzone5&plat=qzone&format=jsonp&notice=0&filter=1&handset=4&pageNumModeSort=40&pageNumModeClass=15&needUserInfo=1&idcNum=4&callbackFun=shine0", task.AlbumDomain, task.TargetQQ, task.LoginedQQ, g_tk);
+
+            webRequest.IsUserProxy = false;
+            webRequest.SetHeaderValue("Accept-Encoding", "");
+            webRequest.IsManualPostCookie = true;
+            webRequest.SetHeaderValue("Cookie", getCookieString("qq.com"));
+            string url_refer = string.Format("http://user.qzone.qq.com/{0}/main", task.TargetQQ);
+            webRequest.Refer = url_refer;
+
+            string result = webRequest.getStringData(url, null, Encoding.GetEncoding("UTF-8"));
+            if (string.IsNullOrEmpty(result))
+            {
+                return list;
+            }
+
+            // The album list comes back as JSONP. The marker here must match the callback
+            // parameter in the URL above.
+            string str = StringHelper.getBlockContent(result, "shine0_Callback(", ");");
+            JObject jo = JObject.Parse(str);
+            if (jo == null)
+            {
+                return list;
+            }
+
+            JObject data = jo["data"] as JObject;
+            if (data == null)
+            {
+                return list;
+            }
+
+            JObject user = data["user"] as JObject;
+            if (user == null)
+            {
+                return list;
+            }
+
+            JArray array = data["albumList"] as JArray;
+            if (array == null)
+            {
+                return list;
+            }
+
+            // 从设置项获取时间段
+            var startTime = GatherManager.Instance.LaunchTime;
+            var endTime = GatherManager.Instance.LaunchTime;
+            
+            startTime = new DateTime(startTime.Year, startTime.Month, startTime.Day, 0, 0, 0);
+            endTime = new DateTime(endTime.Year, endTime.Month, endTime.Day, 23, 59, 59);
+
+            string sDateSearch = AppGlobal.config.getValue("DateSearch");
+            if (string.IsNullOrEmpty(sDateSearch))
+            {
+                sDateSearch = "全部";
+            }
+
+            // Every range starts from the launch day, 00:00:00 to 23:59:59. Any value not listed
+            // here, including the default 全部, keeps that single-day window. Only 较早 removes both
+            // bounds.
+            switch (sDateSearch)
+            {
+                case "本周":
+                    // DayOfWeek numbers Sunday as 0, so it is mapped to 7 to make Monday the first
+                    // day. For example, a Wednesday launch (3) moves the start back 2 days to
+                    // Monday.
+                    int dayOfWeek = Convert.ToInt32(startTime.DayOfWeek.ToString("d"));
+                    if (dayOfWeek == 0) dayOfWeek = 7;
+                    startTime = startTime.AddDays(1 - dayOfWeek);
+                    var spec = endTime.AddDays(1 - Convert.ToInt32(startTime.DayOfWeek.ToString("d")));
+                    endTime = spec.AddDays(6);
+                    break;
+
+                case "本月":
+                    startTime = startTime.AddDays(1 - startTime.Day);
+                    var tmp = endTime.AddDays(1 - startTime.Day);
+                    endTime = tmp.AddMonths(1).AddDays(-1);
+                    break;
+
+                case "本季度":
+                    // This moves back to the first month of the quarter, then to day 1. For
+                    // example, a launch on 8/20 gives (8-1)%3 = 1, so 7/20 and then 7/1.
+                    startTime = startTime.AddMonths(0 - (startTime.Month - 1) % 3);
+                    startTime = startTime.AddDays(1 - startTime.Day);
+                    
+                    var spec1 = startTime.AddMonths(0 - (startTime.Month - 1) % 3);
+                    var tmp1 = spec1.AddDays(1 - startTime.Day);
+                    endTime = tmp1.AddMonths(3).AddDays(-1);
+                    break;
+
+                case "本年":
+                    startTime = new DateTime(startTime.Year, 1, 1, 0, 0, 0);
+                    endTime = new DateTime(endTime.Year, 12, 31, 23, 59, 59);
+                    break;
+
+                case "最近一年":
+                    // Only the start moves back. The end stays at 23:59:59 of the launch day.
+                    startTime = startTime.AddYears(-1);
+                    break;
+
+                case "最近两年":
+                    startTime = startTime.AddYears(-2);
+                    break;
+
+                case "较早":
+                    startTime = DateTime.MinValue;
+                    endTime = DateTime.MaxValue;
+                    break;
+
+                default:
+                    break;
+            }
+
+            int index = 1;
+
+            // 进行上层应用层过滤
+            for (int i = 0; i < array.Count; i++)
+            {
+                if (!GatherManager.Instance.EnableRunTask)
+                {
+                    break;
+                }
+
+                JObject jo3 = array[i] as JObject;
+                if (jo3 == null)
+                {
+                    break;
+                }
+
+                JValue v5 = jo3["priv"] as JValue;
+                if (v5 == null)
+                {
+                    break;
+                }
+
+                // The cast assumes a JSON integer, which Json.NET holds as long. A float or string
+                // value throws InvalidCastException here.
+                long priv = (long)v5.Value;
+
+                JValue v = jo3["id"] as JValue;
+                if (v == null)
+                {
+                    break;
+                }
+
+                // An id that is not a JSON string yields null, and the album is skipped.
+                string album_id = v.Value as string;
+
+                if (!string.IsNullOrEmpty(album_id))
+                {
+                    var album_shorturl = string.Format("http://user.qzone.qq.com/{0}/photo/{1}", task.TargetQQ, album_id, task.PhotoDomain);
+
+                    string albumname = "";
+                    JValue v3 = jo3["name"] as JValue;
+                    if (v3 != null)
+                    {
+                        albumname = v3.Value as string;
+                    }
+
+                    string iconurl = "";
+                    JValue v4 = jo3["pre"] as JValue;
+                    if (v4 != null)
+                    {
+                        iconurl = v4.Value as string;
+                    }
+
+                    JValue v1 = jo3["createtime"] as JValue;
+                    if (v1 != null)
+                    {
+                        long createtime = (long)v1.Value;
+                    }
+
+                    JValue v8 = jo3["allowAccess"] as JValue;
+                    // Albums lacking allowAccess or total are skipped without a message.
+                    if (v8 != null)
+                    {
+                        long allowAccess = (long)v8.Value;
+
+                        JValue v6 = jo3["total"] as JValue;
+                        if (v6 != null)
+                        {
+                            long total = (long)v6.Value;
+                            JValue v2 = jo3["lastuploadtime"] as JValue;
+                            if (v2 != null)
+                            {
+                                string lastupload = v2.Value as string;
+                            }
+
+                            string desc = "";
+                            JValue v9 = jo3["desc"] as JValue;
+                            if (v9 != null)
+                            {
+                                desc = v9.Value as string;
+                            }
+
+                            JValue v7 = jo3["modifytime"] as JValue;
+                            DateTime? lastuploadtime = null;
+                            if (v7 != null)
+                            {
+                                long modifytime = (long)v7.Value;
+                                // A modifytime of 0 falls back to lastuploadtime, so the date
+                                // filter and [更新时间] use whichever is set.
+                                if (modifytime == 0)
+                                {
+                                    v7 = jo3["lastuploadtime"] as JValue;
+                                    if (v7 != null)
+                                    {
+                                        modifytime = (long)v7.Value;
+                                    }
+                                }
+
+                                lastuploadtime = toDateTime(modifytime);
+                            }
+
+                            // 根据专辑时间再次过滤
+                            if (!(lastuploadtime < startTime) && !(lastuploadtime > endTime))
+                            {
+                                QQSpaceExAlbum album5 = new QQSpaceExAlbum();
+                                album5.Id = album_id;
+                                // index counts only accepted albums and starts at 1. It is the
+                                // value used for [序号].
+                                album5.index = index;
+                                album5.Description = desc;
+
+                                album5.Url = album_shorturl;
+                                album5.PreviewUrl = iconurl;
+                                album5.PhotoCount = (int) total;
+                                album5.HasRight = (allowAccess == 1);
+                                album5.UpdateTime = lastuploadtime;
+
+                                // 专辑名字处理
+                                string rule = AppGlobal.config.getValue("专辑命名规则");
+                                if (string.IsNullOrEmpty(rule))
+                                {
+                                    rule = "[专辑名]";
+                                }
+
+                                // [专辑名] is substituted first, so placeholder text inside an album
+                                // name is replaced by the later steps too. For example, rule
+                                // "[序号]-[专辑名]" with album "Trip" at index 3 gives "3-Trip".
+                                string folderName = albumname;
+                                folderName = rule.Replace("[专辑名]", folderName);
+                                folderName = folderName.Replace("[专辑描述]", CheckName(desc));
+                                folderName = folderName.Replace("[序号]", string.Format("{0}", index));
+                                folderName = folderName.Replace("[更新时间]", lastuploadtime.HasValue ? lastuploadtime.Value.ToString("yyyy-MM-dd") : "");
+                                folderName = folderName.Replace("[专辑编号]", string.Format("{0}", album_id));
+
+                                string shortId = "";
+                                // An id longer than 4 characters is cut to its last four, for
+                                // example "abc123456" becomes "3456". Shorter ids are used whole.
+                                if (!string.IsNullOrEmpty(album_id) && album_id.Length > 4)
+                                {
+                                    shortId = album_id.Substring(album_id.Length - 4);
+                                }
+                                else
+                                {
+                                    shortId = album_id;
+                                }
+                                folderName = folderName.Replace("[编号后四位]", shortId);
+                                folderName = folderName.Replace("[空]", "");
+                                album5.Name = CheckAlbumName(folderName);
+
+                                // Any priv value not listed leaves AuthMode at its default.
+                                switch (priv)
+                                {
+                                    case 1:
+                                        album5.AuthMode = AuthMode.Public;
+                                        break;
+                                    case 3:
+                                    case 4:
+                                        album5.AuthMode = AuthMode.Friend;
+                                        break;
+                                    case 5:
+                                        album5.AuthMode = AuthMode.QA;
+                                        break;
+                                    default:
+                                        break;
+                                }
+
+                                list.Add(album5);
+                                index++;
+                                task.remark = string.Format("获取专辑列表。{0}", list.Count);
+                                GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "启用风险规避，获取专辑列表中");
+                            }
+                        }
+                    }
+                }
+            }
+
+            task.AlbumCount = list.Count;
+            task.Albums.AddRange(list);
+            return list;
+        }
+
+        // 获取图片列表
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private bool getPhotoList(GatherTask task, QQSpaceExAlbum album)
+        {
+            task.status = GatherStatus.Spider;
+
+            task.remark = string.Format("获取图片列表。专题：{0}（{1}/{2}）", album.Name, album.index.ToString(), task.AlbumCount.ToString());
+            GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "正在加载相片列表，任务时间较长，请耐心等待，任务暂时远程操作无效。");
+
+            //***************************************
+            if (!album.HasRight)
+            {
+                task.remark = "无权限访问当前专辑哦。";
+                return true;
+            }
+
+            if (album.PhotoCount == 0)
+            {
+                task.remark = "专辑是空的没有相片。";
+                return true;
+            }
+            Log.OutputInfo(string.Format("获取专辑[{0}]的图片列表。", album.Name));
+
+            // Integer division gives the number of full 500-photo pages. The loop runs num+1
+            // times: 1200 photos means 3 requests at offsets 0, 500 and 1000, and 1000 photos also
+            // means 3, the last at offset 1000.
+            long num = album.PhotoCount / 500;
+            string skey = "";
+
+            foreach (Cookie ct in cc.GetCookies(new Uri("http://qzone.qq.com")))
+            {
+                if (ct.Name == "skey")
+                {
+                    skey = HttpUtility.UrlDecode(ct.Value);
+                    break;
+                }
+            }
+
+            object[] args = new object[] { skey };
+            // The hash of skey is passed positionally into the URL templates below. An empty skey
+            // is still hashed.
+            object result = this.MSScriptControl.Run("getHash33", ref args);
+
+            // code_session
+            string code_session = getCookieValue("ptlogin2.qq.com", "pt2gguin");
+            if (string.IsNullOrEmpty(code_session))
+            {
+                args = new object[] { };
+                this.MSScriptControl.Run("loadfile", ref args).ToString();
+                string cookie_val = "pt2gguin=" + this.MSScriptControl.Run("ptui_getuin", ref args);
+                cc.Add(new Uri("http://ptlogin2.qq.com"), new Cookie("pt2gguin", cookie_val));
+            }
+
+            string url = "";
+
+            {
+                url = "{0}/cgi-bin/floruit?uin={5}&fuin={3}&appid=4&session={1}&inCharset=utf-8&outCharset=utf-8&source=qzone&plat=qzone&format=jsonp&sortOrder=1&idcNum=4&start=0&num=10&mode=0&sortOrder=1&pageStart=0&pageNum=15&callbackFun=viewer&_=1404498624896";
+
+                url = string.Format(url, task.PhotoListDomain, task.IdcNo, task.TargetQQ, album.Id, result, task.LoginedQQ);
+                webRequest.getStringData(url, cc, Encoding.GetEncoding("UTF-8"));
+            }
+
+            // 从配置文件加载参数
+            string sPage = AppGlobal.config.getValue("auto_retry_time_1");
+
+            if (string.IsNullOrEmpty(sPage))
+            {
+                sPage = "20";
+            }
+            // Int32.Parse throws on a non-numeric setting, and that exception is caught in
+            // execute. istep must be non-zero, because it is used as a modulus.
+            int istep = Int32.Parse(sPage);
+            
+            string sSleepTime = AppGlobal.config.getValue("auto_retry_time_2");
+            if (string.IsNullOrEmpty(sSleepTime))
+            {
+                sSleepTime = "30";
+            }
+            int iSleepTime = Int32.Parse(sSleepTime);
+
+            // start is the 1-based photo number across all pages of this album. It feeds the
+            // fallback file name and createPhoto, and it does not advance for pages that fail.
+            int start = 1;
+            int photo_index = 0;
+
+            for (long i = 0; i <= num; i += 1)
+            {
+                if (!GatherManager.Instance.EnableRunTask)
+                {
+                    break;
+                }
+
+                // Stop is polled once a second while paused. After it breaks out, the current page
+                // still runs, and the stop check at the top of the loop ends the next one.
+                while (GatherManager.Instance.IsPause)
+                {
+                    if (!GatherManager.Instance.EnableRunTask)
+                    {
+                        break;
+                    }
+
+                    Thread.Sleep(1000);
+                    task.remark = string.Format("任务已暂停。");
+                    GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "任务已暂停，等待继续。");
+                }
+
+                string url2 = "{0}/cgi-bin/floruit?g_tk={1}&inCharset=utf-8&outCharset=utf-8&source=qzone&plat=qzone&format=jsonp&sortOrder=1&idcNum=4&start={6}&num=500&mode=0&sortOrder=1&pageStart=0&pageNum=15&callbackFun=viewer&_=1404498624896";
+                url2 = string.Format(url2, task.PhotoDomain, task.TargetQQ, album.Id, task.LoginedQQ, result, task.IdcNo, photo_index);
+
+                // The offset advances before the request is made, so a page skipped by continue
+                // below still moves the next request on by 500.
+                photo_index += 500;
+                // Throttling counts only when LoginedQQ is set. request_count lives on the task,
+                // so it keeps counting across albums. With istep 20, the sleep comes before the
+                // 20th, 40th and later requests.
+                if (!string.IsNullOrEmpty(task.LoginedQQ))
+                {
+                    task.request_count += 1;
+                    if (task.request_count % istep == 0)
+                    {
+                        task.remark = "防风控暂时休眠";
+                        GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "启用风险规避，暂时休眠");
+                        Thread.Sleep(1000 * iSleepTime);
+                    }
+                }
+                Log.OutputInfo(string.Format("LoginedQQ:[{0}]", task.LoginedQQ));
+                Log.OutputInfo(string.Format("albumurl:[{0}]", url2));
+
+                string refer = string.Format("http://user.qzone.qq.com/{0}", task.TargetQQ);
+                webRequest.Refer = refer;
+                webRequest.IsManualPostCookie = true;
+                webRequest.SetHeaderValue("Cookie", getCookieString("qzone.qq.com"));
+
+                string result2 = "";
+                // Up to three attempts are made back to back, with no delay between them.
+                for (int j = 1; j <= 3; j++)
+                {
+                    result2 = webRequest.getStringData(url2, cc, Encoding.GetEncoding("UTF-8"));
+                    if (!string.IsNullOrEmpty(result2)) break;
+                }
+                if (string.IsNullOrEmpty(result2))
+                {
+                    Log.OutputInfo(string.Format("专辑[{0}]-[{1}]没有抓取成功 url:{2}", album.Name, i, url2));
+                    continue;
+                }
+                else if (!result2.Contains("shine0_Callback("))
+                {
+                    Log.OutputInfo(string.Format("专辑[{0}]获取相片列表异常返回result2:{1}", album.Name, result2));
+                    continue;
+                }
+
+                // Returning false here makes execute stop loading lists for the remaining albums.
+                // Photos already collected are still downloaded and reported.
+                if (result2.Contains("相册不存在或已被删除"))
+                {
+                    task.remark = "任务异常中一个断";
+                    GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "启用风险规避，不再加载相片列表");
+                    Log.OutputInfo(string.Format("专辑[{0}]-[{1}]相册不存在或已被删除 request_count:{2}", album.Name, i, task.request_count));
+                    ErrorMessage = "相册不存在或已被删除";
+                    return false;
+                }
+                string str2 = StringHelper.getBlockContent(result2, "viewer(", ");");
+                JObject data1 = JObject.Parse(str2);
+                if (data1 == null)
+                {
+                    Log.OutputInfo(string.Format("专辑[{0}]相片列表解析失败", album.Name));
+                }
+                else
+                {
+                    JObject jo = data1["data"] as JObject;
+                    if (jo != null)
+                    {
+                        // The photo array is read from photoList, or from items when photoList is
+                        // absent. If neither exists, the page is skipped.
+                        JArray array = jo["photoList"] as JArray;
+                        if (array == null)
+                        {
+                            Log.OutputInfo(string.Format("获取相片列表异常返回str2:{0}", str2));
+                            array = jo["items"] as JArray;
+                            if (array == null)
+                            {
+                                Log.OutputInfo(string.Format("获取相片列表异常返回str3:{0}", str2));
+                                continue;
+                            }
+                        }
+
+                        for (int j = 0; j < array.Count; j++)
+                        {
+                            JObject jo2 = array[j] as JObject;
+                            if (jo2 == null)
+                            {
+                                // A non-object entry ends the rest of this page, not just this
+                                // item.
+                                break;
+                            }
+
+                            string fileID = "";
+                            // Only when 自动延时 is "0" does each photo get the fixed delay and the
+                            // video lookup. Any other value, including unset, goes straight to
+                            // origin_url or url.
+                            string update_time = AppGlobal.config.getValue("自动延时");
+                            if (update_time == "0")
+                            {
+                                string str3 = AppGlobal.config.getValue("延时秒数");
+                                if (string.IsNullOrEmpty(str3))
+                                {
+                                    str3 = "5";
+                                }
+                                // 延时秒数 may be fractional, for example "1.5" becomes 1500 ms.
+                                // double.Parse uses the current culture's decimal separator.
+                                Thread.Sleep((int)(1000 * double.Parse(str3)));
+
+                                JValue v1 = jo2["is_video"] as JValue;
+                                if (v1 != null && (long)v1.Value == 1)
+                                {
+                                    JValue val3 = jo2["video_info"] as JValue;
+                                    string str4 = val3.Value.ToString();
+                                    JValue val4 = jo2["url"] as JValue;
+
+                                    string uin = RegexHelper.MatchOnce(val4.Value.ToString(), "uin=(\\d+)");
+                                    webRequest.IsManualPostCookie = true;
+                                    webRequest.CookieContainer2CookieString("Cookie", cc);
+
+                                    string url3 = string.Format("{0}/cgi-bin/floruit?mode=3&t=20902&video_id={3}&lloc={2}&uin={4}&g_tk={1}&inCharset=utf-8&outCharset=utf-8&source=qzone&plat=qzone&format=jsonp&sortOrder=1&idcNum=4&start=0&num=20", new object[] { task.PhotoDomain, result, uin, str4, task.LoginedQQ, task.TargetQQ });
+                                    string str5 = webRequest.getStringData(url3, cc, "UTF-8", 2);
+
+                                    // This retries up to five more times while the response is 200
+                                    // characters or shorter.
+                                    for (int k = 0; k < 5; k++)
+                                    {
+                                        if (str5.Length > 200)
+                                        {
+                                            break;
+                                        }
+
+                                        str5 = webRequest.getStringData(url3, cc, "UTF-8", 2);
+                                        if (str5.Contains("相册不存在或已被删除"))
+                                        {
+                                            task.remark = "任务异常中一个断";
+                                            GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "启用风险规避，不再加载相片列表");
+                                            Log.OutputInfo(string.Format("专辑[{0}]-[{1}]相册不存在或已被删除 request_count:{2}", album.Name, i, task.request_count));
+                                            ErrorMessage = "相册不存在或已被删除";
+                                            break;
+                                        }
+                                    }
+
+                                    str5 = StringHelper.getBlockContent(str5, "viewer(", ");");
+                                    JObject c5 = JObject.Parse(str5);
+                                    if (c5 != null)
+                                    {
+                                        JObject c6 = c5["data"] as JObject;
+                                        if (c6 != null)
+                                        {
+                                            JArray c7 = c6["items"] as JArray;
+                                            if (c7 != null)
+                                            {
+                                                for (int k = 0; k < c7.Count; k++)
+                                                {
+                                                    JObject c8 = c7[k] as JObject;
+                                                    JValue c9 = c8["download_url"] as JValue;
+                                                    if (c9 != null && (c9.Value.ToString() == str4))
+                                                    {
+                                                        JValue val2 = c8["download_url"] as JValue;
+                                                        fileID = val2.Value.ToString();
+                                                        break;
+                                                    }
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+
+
+                            // The file source is chosen in order: the video download_url, then
+                            // origin_url, then url. A photo with none of them is skipped.
+                            if (string.IsNullOrEmpty(fileID))
+                            {
+                                JValue val5 = jo2["origin_url"] as JValue;
+                                if (val5 != null)
+                                {
+                                    fileID = val5.Value.ToString();
+                                }
+                            }
+
+                            if (string.IsNullOrEmpty(fileID))
+                            {
+                                JValue val6 = jo2["url"] as JValue;
+                                if (val6 != null)
+                                {
+                                    fileID = val6.Value.ToString();
+                                }
+                            }
+                            else
+                            {
+                                JValue v7 = jo2["is_video"] as JValue;
+                                if (v7 != null)
+                                {
+                                    v7.Value.ToString();
+                                }
+                            }
+
+                            if (!string.IsNullOrEmpty(fileID))
+                            {
+                                JValue v4 = jo2["surl"] as JValue;
+                                if (v4 == null)
+                                {
+                                    // A missing surl also ends the rest of the page.
+                                    break;
+                                }
+
+                                string item = v4.Value as string;
+                                string url_middle = "";
+                                JValue v5 = jo2["url"] as JValue;
+                                if (v5 != null)
+                                {
+                                    url_middle = v5.Value as string;
+                                }
+
+                                string desc = "";
+                                JValue v6 = jo2["desc"] as JValue;
+                                if (v6 != null)
+                                {
+                                    desc = v6.Value as string;
+                                }
+
+                                string name = "";
+                                JValue v8 = jo2["name"] as JValue;
+                                if (v8 != null)
+                                {
+                                    name = v8.Value as string;
+                                }
+
+                                if (string.IsNullOrEmpty(name))
+                                {
+                                    // A photo with no name is named by its running number, for
+                                    // example "17".
+                                    name = start.ToString();
+                                }
+                                else
+                                {
+                                    name = name.Replace("\t", "");
+                                }
+
+                                album.Photos.Add(QQSpaceExPhoto.createPhoto(task, album, start, name, fileID, item, url_middle, desc));
+                                start++;
+                            }
+                        }
+
+
+                    }
+
+                }
+
+            }
+
+            return true;
+
+        }
+        // 下载图片
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private bool downloadPhotos(GatherTask task, List<QQSpaceExAlbum> albums)
+        {
+            task.status = GatherStatus.Download;
+            task.switchtime = DateTime.Now;
+            task.remark = string.Format("开始下载照片。");
+            GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "开始下载当前任务的财富。..");
+
+            int existCount = 0;
+            int successCount = 0;
+            int failedCount = 0;
+            // The license is read once, so a change during the run does not affect this task.
+            bool hasLicense = Global.Instance.HasLicense;
+            int downloadCount = 0;
+            bool overLimit = false;
+
+            foreach (QQSpaceExAlbum album in albums)
+            {
+                if (overLimit)
+                {
+                    break;
+                }
+
+                foreach (QQSpaceExPhoto photo in album.Photos)
+                {
+                    // This exits only the photo loop. The album loop keeps iterating, but each
+                    // inner loop breaks at once.
+                    if (!GatherManager.Instance.EnableRunTask)
+                    {
+                        break;
+                    }
+
+                    while (GatherManager.Instance.IsPause)
+                    {
+                        if (!GatherManager.Instance.EnableRunTask)
+                        {
+                            break;
+                        }
+
+                        Thread.Sleep(1000);
+                        task.remark = string.Format("任务已暂停。");
+                        GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "任务已暂停，等待继续。");
+                    }
+
+                    // The trial limit counts every photo reached, including files that already
+                    // exist, and it stops all remaining albums. With TrialCount 50, the 51st photo
+                    // ends the loop.
+                    if (downloadCount >= Global.Instance.TrialCount && !hasLicense)
+                    {
+                        overLimit = true;
+                        break;
+                    }
+                    downloadCount++;
+
+                    // A file already on disk counts as a success but not as new, so reruns skip it
+                    // and NewPhotoCount counts only real downloads.
+                    if (File.Exists(photo.Filepath))
+                    {
+                        photo.Status = DownloadStatus.Success;
+                        existCount++;
+                    }
+                    else
+                    {
+                        string folder = PathHelper.getFolder(photo.Filepath);
+                        PathHelper.createFolder(folder);
+                        if (webRequest.Download2File(photo.Url, photo.Filepath, 2))
+                        {
+                            photo.Status = DownloadStatus.Success;
+                            photo.IsNewDownload = true;
+                            task.NewPhotoCount += 1;
+                            successCount++;
+                        }
+                        else
+                        {
+                            photo.Status = DownloadStatus.Failed;
+                            failedCount++;
+                        }
+
+                        // Only fresh downloads are copied, and an existing copy at NewFilepath is
+                        // overwritten.
+                        string copyNew = AppGlobal.config.getValue("复制新增相片");
+                        if (copyNew == "1" && photo.IsNewDownload)
+                        {
+                            string newFolder = PathHelper.getFolder(photo.NewFilepath);
+                            PathHelper.createFolder(newFolder);
+                            File.Copy(photo.Filepath, photo.NewFilepath, true);
+                        }
+                    }
+
+                    task.remark = string.Format("下载照片中：已存在{0}个，新下载{1}个，失败{2}个。", existCount, successCount, failedCount);
+                    GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "正在下载当前任务的相片。");
+                }
+            }
+
+            return true;
+        }
+
+        // 保存结果
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private bool saveResult(GatherTask task, List<QQSpaceExAlbum> albums)
+        {
+            string subdir = AppGlobal.config.getValue("登记保存文件夹");
+            if (string.IsNullOrEmpty(subdir))
+            {
+                subdir = "放私账";
+            }
+
+            // 得到某个具体的时间
+            string time = GatherManager.Instance.LaunchTime.ToString("yyyy-MM-dd-HH");
+
+            //------------------
+            var stage1namestart = string.Format("{0}\\{1}stage1-{2}", subdir, task.TargetQQ, time);
+            // The stage1 report lists every photo, as <subdir>\<QQ>stage1-<yyyy-MM-dd-HH>.xls. The
+            // path is relative, so it resolves against the current directory.
+            string filepath = string.Format(stage1namestart + ".xls");
+
+            bool flag = save2file(task, filepath, false); 
+
+            //------------------
+            var stage2name = string.Format("{0}\\{1}\\{2}", subdir, time, task.TargetQQ);
+            var stage2path = string.Format("{0}\\{1}stage2-{2}.xls", stage2name, task.TargetQQ, time);
+
+            
+            bool flag2 = save2file(task, stage2path, true);
+            if (flag && flag2)
+            {
+                //------------------
+                task.status = GatherStatus.Over;
+                // When nothing new was downloaded, the remark reports zero, formatted from the
+                // same counter.
+                if (task.NewPhotoCount == 0)
+                {
+                    task.remark = string.Format(@"访问成功，抓取相片{0}个。", task.NewPhotoCount);
+                }
+                else
+                {
+                    task.remark = string.Format(@"备份成功，新增相片{0}个。", task.NewPhotoCount);
+                }
+
+                if (!Global.Instance.HasLicense)
+                {
+                    task.remark += string.Format(@"免费试用{0}个。", Global.Instance.TrialCount);
+                }
+            }
+            else
+            {
+                //------------------
+                task.status = GatherStatus.Over;
+                task.remark = @"保存文件失败。";
+            }
+
+            //------------------
+            if (!GatherManager.Instance.EnableRunTask)
+            {
+                task.status = GatherStatus.Abort;
+                task.remark = "中断运行。";
+            }
+
+            if (!string.IsNullOrEmpty(ErrorMessage))
+            {
+                task.remark = task.remark + ". " + ErrorMessage;
+            }
+
+            task.overtime = DateTime.Now;
+            GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "下载任务已经完成。");
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool save2file(GatherTask task, string filepath, bool isNew)
+        {
+            DataTable dt = createDataTable();
+            appendAlbums(dt, task, isNew);
+
+            // An empty table writes no file and still counts as success, so stage2 is skipped when
+            // nothing new was downloaded.
+            if (dt.Rows.Count == 0) return true;
+
+            return ExcelIOHelper.Instance.Save07File(filepath, dt);
+        }
+
+        // 创建DataTable
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public DataTable createDataTable()
+        {
+            // The column order must match the value order in appendAlbums. ColumnWidth is a width
+            // hint stored on each column.
+            DataTable dt = new DataTable("sheet1");
+
+            dt.Columns.Add("相册编号").ExtendedProperties.Add("ColumnWidth", 5);
+            dt.Columns.Add("QQ号码").ExtendedProperties.Add("ColumnWidth", 10);
+            dt.Columns.Add("专辑目录").ExtendedProperties.Add("ColumnWidth", 20);
+            dt.Columns.Add("专辑描述").ExtendedProperties.Add("ColumnWidth", 40);
+            
+            dt.Columns.Add("图片名字").ExtendedProperties.Add("ColumnWidth", 20);
+            dt.Columns.Add("图片描述").ExtendedProperties.Add("ColumnWidth", 40);
+            dt.Columns.Add("日期时间").ExtendedProperties.Add("ColumnWidth", 20);
+            dt.Columns.Add("文件标题").ExtendedProperties.Add("ColumnWidth", 5);
+
+            return dt;
+        }
+
+        // 填充一个新专辑
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void appendAlbums(DataTable dt, GatherTask task, bool isNew)
+        {
+            // Rows are numbered from 1 across all albums. With isNew set, only fresh downloads are
+            // listed, and the data is read from task.Albums rather than a passed list.
+            int index = 1;
+            foreach (QQSpaceExAlbum album in task.Albums)
+            {
+                foreach (QQSpaceExPhoto photo in album.Photos)
+                {
+                    if (!isNew || photo.IsNewDownload)
+                    {
+                        dt.Rows.Add(index.ToString(), task.TargetQQ, album.Name, album.Description, photo.Name, photo.Description, photo.UploadTime, photo.IsNewDownload ? "新增" : "已有");
+                        index++;
+                    }
+                }
+            }
+        }
+
+        //-------------------------
+        public string CheckAlbumName(string name)
+        {
+            name = name.Replace(":", "_"); // 当文件名中有 : . 时，windows无法识别  
+            name = name.Replace(".", "_"); // 当文件名中有 : . 时，windows无法识别  
+            name = name.Replace("/", "_"); // 当文件名中有 / . 时，windows无法识别  
+            name = name.Replace("\\", "_");
+            name = name.Replace("?", "_");
+            name = name.Replace("\"", "_");
+
+            name = name.Replace("\r\n", "");
+            name = name.Replace("\n", "");
+            name = name.Replace("\t", "");
+            name = name.Replace("return", "");
+            return name;
+        }
+
+        //------------------Method
+        public DateTime toDateTime(long lTime)
+        {
+            // lTime is seconds since 1970-01-01, with no time-zone conversion, so 86400 gives
+            // 1970-01-02 00:00.
+            DateTime time = new DateTime(1970, 1, 1);
+            return time.AddSeconds((double)lTime);
+        }
+    }
+}
