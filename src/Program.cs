@@ -16,7 +16,7 @@ namespace Obremex.QQAlbumBatchDownload
             Application.SetCompatibleTextRenderingDefault(false);
             // Config must load before the form, because LaunchTask reads SleepTimeout from
             // Global.config.
-            Global.config.loadConfig();
+            Obremex.CommonLib.App.Global.config.loadConfig();
             Application.Run(new MainForm());
         }
     }

@@ -49,7 +49,7 @@ namespace Obremex.QQAlbumBatchDownload
                 //启动时间
                 LaunchTime = DateTime.Now;
 
-                string sval= Global.config.getValue("SleepTimeout");
+                string sval= Obremex.CommonLib.App.Global.config.getValue("SleepTimeout");
                 // A missing or empty SleepTimeout falls back to 10000; a non-numeric value makes
                 // int.Parse throw.
                 int sleep = string.IsNullOrEmpty(sval) ? 10000 : int.Parse(sval);
