@@ -287,7 +287,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             string dirPlan = Obremex.CommonLib.App.Global.config.getValue("DownloadDir");//文件模板
             if (string.IsNullOrEmpty(dirPlan))
             {
-                dirPlan = "<%Product%>\\\\<%QQ%>\\\\<%Album%>";
+                dirPlan = "<%Num%>";
             }
 
 
@@ -318,7 +318,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             filename = filename.Replace("<%FID%>", fileid);
             filename = filename.Replace("<%ImgMD5%>", "");
 
-            string oldroot = Obremex.CommonLib.App.Global.config.getValue("DownloadRoot");
+            string oldroot = Obremex.CommonLib.App.Global.config.getValue("SaveFolder");
             if (string.IsNullOrEmpty(oldroot))
             {
                 oldroot = @"Product";
@@ -327,21 +327,21 @@ namespace Obremex.QQAlbumBatchDownload.Gather
  
             // NewFilepath puts the same relative path under a subfolder named after
             // GatherManager's LaunchTime, while Filepath stays directly under the root.
-            string newRoot = string.Format(@"{0}\{1}", oldroot, GatherManager.Instance.LaunchTime.ToString("yyyyMMddhhmmss"));
+            string newRoot = string.Format(@"{0}/{1}", oldroot, GatherManager.Instance.LaunchTime.ToString("yyyyMMddhhmmss"));
             string albumDir = CleanPathPart(album.Name);
 
             // The TargetQQ folder appears only when it is set. For example, root "Product",
             // TargetQQ "T", album "Trip" and template "<%Num%>" with index 3 give
-            // "Product\T\Trip\0003.jpg".
+            // "Product/T/Trip/0003.jpg".
             if (string.IsNullOrEmpty(task.TargetQQ))
             {
-                p.Filepath = string.Format(@"{0}\{1}\{2}{3}", oldroot, albumDir, filename, p.ExtName);
-                p.NewFilepath = string.Format(@"{0}\{1}\{2}{3}", newRoot, albumDir, filename, p.ExtName);
+                p.Filepath = string.Format(@"{0}/{1}/{2}{3}", oldroot, albumDir, filename, p.ExtName);
+                p.NewFilepath = string.Format(@"{0}/{1}/{2}{3}", newRoot, albumDir, filename, p.ExtName);
             }
             else
             {
-                p.Filepath = string.Format(@"{0}\{1}\{2}\{3}{4}", oldroot, task.TargetQQ, albumDir, filename, p.ExtName);
-                p.NewFilepath = string.Format(@"{0}\{1}\{2}\{3}{4}", newRoot, task.TargetQQ, albumDir, filename, p.ExtName);
+                p.Filepath = string.Format(@"{0}/{1}/{2}/{3}{4}", oldroot, task.TargetQQ, albumDir, filename, p.ExtName);
+                p.NewFilepath = string.Format(@"{0}/{1}/{2}/{3}{4}", newRoot, task.TargetQQ, albumDir, filename, p.ExtName);
             }
 
             p.Plan = DownloadPlan.Plan;

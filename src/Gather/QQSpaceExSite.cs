@@ -67,7 +67,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             this.MSScriptControl.Language = "javascript";
 
             Log.OutputInfo("scriptSite初始化。");
-            string jsfile = string.Format(@"{0}\GatherSite\QQSpaceEx\qzfl.v1.2.min.js", System.Windows.Forms.Application.StartupPath);
+            string jsfile = string.Format(@"{0}/GatherSite/QQSpaceEx/qzfl.v1.2.min.js", System.Windows.Forms.Application.StartupPath);
             bool flag = AddCodeFromFile(jsfile);
             Log.OutputInfo("scriptSite初始化结束。");
 
@@ -395,8 +395,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             }
 
             // Every range starts from the launch day, 00:00:00 to 23:59:59. Any value not listed
-            // here, including the default 全部, keeps that single-day window. Only 较早 removes both
-            // bounds.
+            // here keeps that single-day window. The default 全部 and 较早 remove both bounds.
             switch (sDateSearch)
             {
                 case "本周":
@@ -441,6 +440,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                     startTime = startTime.AddYears(-2);
                     break;
 
+                case "全部":
                 case "较早":
                     startTime = DateTime.MinValue;
                     endTime = DateTime.MaxValue;
@@ -670,8 +670,8 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             }
 
             object[] args = new object[] { skey };
-            // The hash of skey is passed positionally into the URL templates below. An empty skey
-            // is still hashed.
+            // The hash of skey is passed positionally into the URL templates below, as g_tk. An
+            // empty skey is still hashed.
             object result = this.MSScriptControl.Run("getHash33", ref args);
 
             // code_session
@@ -737,7 +737,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                     GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "任务已暂停，等待继续。");
                 }
 
-                string url2 = "{0}/cgi-bin/floruit?g_tk={1}&inCharset=utf-8&outCharset=utf-8&source=qzone&plat=qzone&format=jsonp&sortOrder=1&idcNum=4&start={6}&num=500&mode=0&sortOrder=1&pageStart=0&pageNum=15&callbackFun=viewer&_=1404498624896";
+                string url2 = "{0}/cgi-bin/floruit?g_tk={4}&topicId={2}&hostUin={1}&inCharset=utf-8&outCharset=utf-8&source=qzone&plat=qzone&format=jsonp&sortOrder=1&idcNum=4&start={6}&num=500&mode=0&sortOrder=1&pageStart=0&pageNum=15&callbackFun=viewer&_=1404498624896";
                 url2 = string.Format(url2, task.PhotoDomain, task.TargetQQ, album.Id, task.LoginedQQ, result, task.IdcNo, photo_index);
 
                 // The offset advances before the request is made, so a page skipped by continue
@@ -776,7 +776,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                     Log.OutputInfo(string.Format("专辑[{0}]-[{1}]没有抓取成功 url:{2}", album.Name, i, url2));
                     continue;
                 }
-                else if (!result2.Contains("shine0_Callback("))
+                else if (!result2.Contains("viewer("))
                 {
                     Log.OutputInfo(string.Format("专辑[{0}]获取相片列表异常返回result2:{1}", album.Name, result2));
                     continue;
@@ -964,6 +964,13 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                                     name = v8.Value as string;
                                 }
 
+                                string uploadtime = "";
+                                JValue v9 = jo2["uploadtime"] as JValue;
+                                if (v9 != null)
+                                {
+                                    uploadtime = v9.Value as string;
+                                }
+
                                 if (string.IsNullOrEmpty(name))
                                 {
                                     // A photo with no name is named by its running number, for
@@ -975,7 +982,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                                     name = name.Replace("\t", "");
                                 }
 
-                                album.Photos.Add(QQSpaceExPhoto.createPhoto(task, album, start, name, fileID, item, url_middle, desc));
+                                album.Photos.Add(QQSpaceExPhoto.createPhoto(task, album, start, item, fileID, name, desc, uploadtime));
                                 start++;
                             }
                         }
@@ -1102,16 +1109,16 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             string time = GatherManager.Instance.LaunchTime.ToString("yyyy-MM-dd-HH");
 
             //------------------
-            var stage1namestart = string.Format("{0}\\{1}stage1-{2}", subdir, task.TargetQQ, time);
-            // The stage1 report lists every photo, as <subdir>\<QQ>stage1-<yyyy-MM-dd-HH>.xls. The
+            var stage1namestart = string.Format("{0}/{1}stage1-{2}", subdir, task.TargetQQ, time);
+            // The stage1 report lists every photo, as <subdir>/<QQ>stage1-<yyyy-MM-dd-HH>.xls. The
             // path is relative, so it resolves against the current directory.
             string filepath = string.Format(stage1namestart + ".xls");
 
             bool flag = save2file(task, filepath, false); 
 
             //------------------
-            var stage2name = string.Format("{0}\\{1}\\{2}", subdir, time, task.TargetQQ);
-            var stage2path = string.Format("{0}\\{1}stage2-{2}.xls", stage2name, task.TargetQQ, time);
+            var stage2name = string.Format("{0}/{1}/{2}", subdir, time, task.TargetQQ);
+            var stage2path = string.Format("{0}/{1}stage2-{2}.xls", stage2name, task.TargetQQ, time);
 
             
             bool flag2 = save2file(task, stage2path, true);
