@@ -32,14 +32,17 @@ namespace Obremex.CommonLib.Net
 
         public void SetHeaderValue(string name, string value)
         {
+            cookieHeaders.Remove(name);
             headers[name] = value;
         }
 
         /// <summary>
-        /// The header is sent with the container's cookies for each request's own address.
+        /// Until the header is set again, it is sent with the container's cookies for each
+        /// request's own address.
         /// </summary>
         public void CookieContainer2CookieString(string header, CookieContainer cc)
         {
+            headers.Remove(header);
             cookieHeaders[header] = cc;
         }
 
