@@ -694,20 +694,20 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             }
 
             // 从配置文件加载参数
-            string sPage = AppGlobal.config.getValue("auto_retry_time_1");
+            string sPage = AppGlobal.config.getValue("DelayAlbumCount");
 
             if (string.IsNullOrEmpty(sPage))
             {
-                sPage = "20";
+                sPage = "5";
             }
             // Int32.Parse throws on a non-numeric setting, and that exception is caught in
             // execute. istep must be non-zero, because it is used as a modulus.
             int istep = Int32.Parse(sPage);
             
-            string sSleepTime = AppGlobal.config.getValue("auto_retry_time_2");
+            string sSleepTime = AppGlobal.config.getValue("DelayTime");
             if (string.IsNullOrEmpty(sSleepTime))
             {
-                sSleepTime = "30";
+                sSleepTime = "3";
             }
             int iSleepTime = Int32.Parse(sSleepTime);
 
@@ -744,8 +744,8 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                 // below still moves the next request on by 500.
                 photo_index += 500;
                 // Throttling counts only when LoginedQQ is set. request_count lives on the task,
-                // so it keeps counting across albums. With istep 20, the sleep comes before the
-                // 20th, 40th and later requests.
+                // so it keeps counting across albums. With istep 5, the sleep comes before the
+                // 5th, 10th and later requests.
                 if (!string.IsNullOrEmpty(task.LoginedQQ))
                 {
                     task.request_count += 1;

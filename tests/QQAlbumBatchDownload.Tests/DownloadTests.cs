@@ -48,7 +48,7 @@ namespace QQAlbumBatchDownload.Tests
             server.Start();
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
 
-            foreach (string key in new[] { "DateSearch", "专辑命名规则", "auto_retry_time_1", "auto_retry_time_2", "DownloadDir" })
+            foreach (string key in new[] { "DateSearch", "专辑命名规则", "DelayAlbumCount", "DelayTime", "DownloadDir" })
             {
                 AppGlobal.config.setValue(key, "", false);
             }
@@ -139,8 +139,8 @@ namespace QQAlbumBatchDownload.Tests
         public void APausedTaskWaitsAndAStoppedOneEndsAbort()
         {
             // Every photo-list request first sleeps 2 seconds, which leaves time to act.
-            AppGlobal.config.setValue("auto_retry_time_1", "1", false);
-            AppGlobal.config.setValue("auto_retry_time_2", "2", false);
+            AppGlobal.config.setValue("DelayAlbumCount", "1", false);
+            AppGlobal.config.setValue("DelayTime", "2", false);
             GatherTask task = Launch();
 
             WaitFor(() => task.remark == "防风控暂时休眠");
