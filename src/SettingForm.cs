@@ -318,6 +318,7 @@ namespace Obremex.QQAlbumBatchDownload
             {
                 tbxSaveFolder.Text = fbDialog.SelectedPath;
             }
+            fbDialog.Dispose();
         }
 
         /// <summary>

@@ -297,7 +297,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             filename = filename.Replace("<%Description%>", CleanPathPart(desc));
             // Zero-padded to four digits: 7 gives "0007", and 12345 stays "12345".
             filename = filename.Replace("<%Num%>", string.Format("{0:D4}", index));                
-            filename = filename.Replace("<%UploadTime%>", p.UploadTime.HasValue ? p.UploadTime.Value.ToString("yyMMddhhmmss") : "");
+            filename = filename.Replace("<%UploadTime%>", p.UploadTime.HasValue ? p.UploadTime.Value.ToString("yyMMddHHmmss") : "");
             filename = filename.Replace("<%FileID%>", string.Format("{0}", id));
 
             string fileid = "";
@@ -327,7 +327,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
  
             // NewFilepath puts the same relative path under a subfolder named after
             // GatherManager's LaunchTime, while Filepath stays directly under the root.
-            string newRoot = string.Format(@"{0}/{1}", oldroot, GatherManager.Instance.LaunchTime.ToString("yyyyMMddhhmmss"));
+            string newRoot = string.Format(@"{0}/{1}", oldroot, GatherManager.Instance.LaunchTime.ToString("yyyyMMddHHmmss"));
             string albumDir = CleanPathPart(album.Name);
 
             // The TargetQQ folder appears only when it is set. For example, root "Product",

@@ -100,12 +100,10 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             // match this host.
             foreach (Cookie cook in cc.GetCookies(new Uri("http://" + domain)))
             {
-                // The decoded value is written back into the container, so each later call decodes
-                // the stored value again.
-                cook.Value = System.Web.HttpUtility.UrlDecode(cook.Value);
+                // The value is decoded for the header only; the container keeps it as it is.
                 // The result is "name=value; " pairs with a trailing "; ", or an empty string when
                 // no cookie matches.
-                str += string.Format("{0}={1}; ", cook.Name, cook.Value);
+                str += string.Format("{0}={1}; ", cook.Name, System.Web.HttpUtility.UrlDecode(cook.Value));
             }
             return str;
         }
@@ -405,13 +403,13 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                     int dayOfWeek = Convert.ToInt32(startTime.DayOfWeek.ToString("d"));
                     if (dayOfWeek == 0) dayOfWeek = 7;
                     startTime = startTime.AddDays(1 - dayOfWeek);
-                    var spec = endTime.AddDays(1 - Convert.ToInt32(startTime.DayOfWeek.ToString("d")));
+                    var spec = endTime.AddDays(1 - dayOfWeek);
                     endTime = spec.AddDays(6);
                     break;
 
                 case "本月":
                     startTime = startTime.AddDays(1 - startTime.Day);
-                    var tmp = endTime.AddDays(1 - startTime.Day);
+                    var tmp = endTime.AddDays(1 - endTime.Day);
                     endTime = tmp.AddMonths(1).AddDays(-1);
                     break;
 
@@ -421,8 +419,8 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                     startTime = startTime.AddMonths(0 - (startTime.Month - 1) % 3);
                     startTime = startTime.AddDays(1 - startTime.Day);
                     
-                    var spec1 = startTime.AddMonths(0 - (startTime.Month - 1) % 3);
-                    var tmp1 = spec1.AddDays(1 - startTime.Day);
+                    var spec1 = endTime.AddMonths(0 - (endTime.Month - 1) % 3);
+                    var tmp1 = spec1.AddDays(1 - spec1.Day);
                     endTime = tmp1.AddMonths(3).AddDays(-1);
                     break;
 
@@ -680,7 +678,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             {
                 args = new object[] { };
                 this.MSScriptControl.Run("loadfile", ref args).ToString();
-                string cookie_val = "pt2gguin=" + this.MSScriptControl.Run("ptui_getuin", ref args);
+                string cookie_val = Convert.ToString(this.MSScriptControl.Run("ptui_getuin", ref args));
                 cc.Add(new Uri("http://ptlogin2.qq.com"), new Cookie("pt2gguin", cookie_val));
             }
 
@@ -890,7 +888,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                                                 for (int k = 0; k < c7.Count; k++)
                                                 {
                                                     JObject c8 = c7[k] as JObject;
-                                                    JValue c9 = c8["download_url"] as JValue;
+                                                    JValue c9 = c8["video_id"] as JValue;
                                                     if (c9 != null && (c9.Value.ToString() == str4))
                                                     {
                                                         JValue val2 = c8["download_url"] as JValue;
@@ -1229,6 +1227,10 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             name = name.Replace("\\", "_");
             name = name.Replace("?", "_");
             name = name.Replace("\"", "_");
+            name = name.Replace("|", "_");
+            name = name.Replace("*", "_");
+            name = name.Replace("<", "_");
+            name = name.Replace(">", "_");
 
             name = name.Replace("\r\n", "");
             name = name.Replace("\n", "");

@@ -1,6 +1,6 @@
 // Stand-in for the Qzone web service (a server that can't be had here). It answers the requests
-// the program makes from a folder laid out as FOLDER/<QQ>/<album folder>/<photo files>, and is
-// reached as an HTTP proxy, so the host names in the program stay as they are.
+// the program makes from a folder laid out as FOLDER/<QQ>/<album folder>/<photo files> (a .mp4 file
+// is a video), and is reached as an HTTP proxy, so the host names in the program stay as they are.
 //   mono QzoneServer.exe PORT FOLDER
 using System;
 using System.Collections.Specialized;
@@ -77,7 +77,7 @@ namespace QzoneServer
                 }
                 else if (path.EndsWith("/cgi-bin/floruit"))
                 {
-                    Reply(context, "application/javascript", PhotoList(self, query));
+                    Reply(context, "application/javascript", query["mode"] == "3" ? Video(self, query) : PhotoList(self, query, request.Headers["Cookie"]));
                 }
                 else if (path.StartsWith("/photo/") && File.Exists(PhotoFile(path)))
                 {
@@ -115,9 +115,7 @@ namespace QzoneServer
 
         private string AlbumList(string self, NameValueCollection query, string cookies)
         {
-            string skey = (cookies ?? "").Split(';').Select(c => c.Trim()).Where(c => c.StartsWith("skey="))
-                .Select(c => HttpUtility.UrlDecode(c.Substring(5))).FirstOrDefault() ?? "";
-            if (query["g_tk"] != Hash33(skey).ToString())
+            if (!SignedIn(query, cookies))
             {
                 return "shine0_Callback({\"code\":-3000,\"message\":\"请先登录空间\"});";
             }
@@ -149,13 +147,26 @@ namespace QzoneServer
             return "shine0_Callback(" + new JObject { { "code", 0 }, { "data", data } }.ToString(Formatting.None) + ");";
         }
 
-        // One page of an album's photos; other floruit calls get an empty answer.
-        private string PhotoList(string self, NameValueCollection query)
+        // Whether g_tk is the token of the skey cookie sent.
+        private static bool SignedIn(NameValueCollection query, string cookies)
+        {
+            string skey = (cookies ?? "").Split(';').Select(c => c.Trim()).Where(c => c.StartsWith("skey="))
+                .Select(c => HttpUtility.UrlDecode(c.Substring(5))).FirstOrDefault() ?? "";
+            return query["g_tk"] == Hash33(skey).ToString();
+        }
+
+        // One page of an album's photos; other floruit calls get an empty answer. A video's entry
+        // gives its id and a cover address (the stand-in holds no covers) in place of the file.
+        private string PhotoList(string self, NameValueCollection query, string cookies)
         {
             string qq = query["hostUin"], id = query["topicId"];
             if (string.IsNullOrEmpty(qq) || string.IsNullOrEmpty(id))
             {
                 return "viewer({});";
+            }
+            if (!SignedIn(query, cookies))
+            {
+                return "viewer({\"code\":-3000,\"message\":\"请先登录空间\"});";
             }
             string dir = Path.Combine(folder, qq, id);
             string[] photos = Directory.Exists(dir) ? Photos(dir) : new string[0];
@@ -163,17 +174,39 @@ namespace QzoneServer
             foreach (string photo in photos.Skip(int.Parse(query["start"])).Take(int.Parse(query["num"])))
             {
                 string url = PhotoUrl(self, qq, id, photo);
-                list.Add(new JObject
+                bool video = photo.EndsWith(".mp4");
+                JObject entry = new JObject
                 {
                     { "name", Path.GetFileNameWithoutExtension(photo) },
                     { "desc", "" },
-                    { "url", url },
-                    { "origin_url", url },
-                    { "surl", url },
+                    { "url", video ? url.Replace("/photo/", "/cover/") : url },
+                    { "surl", video ? url.Replace("/photo/", "/cover/") : url },
                     { "uploadtime", File.GetLastWriteTime(photo).ToString("yyyy-MM-dd HH:mm:ss") },
-                });
+                };
+                if (video)
+                {
+                    entry.Add("is_video", 1);
+                    entry.Add("video_info", string.Join("/", qq, id, Path.GetFileName(photo)));
+                }
+                else
+                {
+                    entry.Add("origin_url", url);
+                }
+                list.Add(entry);
             }
             return "viewer(" + new JObject { { "code", 0 }, { "data", new JObject { { "photoList", list } } } }.ToString(Formatting.None) + ");";
+        }
+
+        // A video's download address, by the id that its photo-list entry gave.
+        private string Video(string self, NameValueCollection query)
+        {
+            string[] parts = (query["video_id"] ?? "").Split('/');
+            JArray items = new JArray();
+            if (parts.Length == 3 && File.Exists(Path.Combine(folder, parts[0], parts[1], parts[2])))
+            {
+                items.Add(new JObject { { "video_id", query["video_id"] }, { "download_url", PhotoUrl(self, parts[0], parts[1], parts[2]) } });
+            }
+            return "viewer(" + new JObject { { "code", 0 }, { "data", new JObject { { "items", items } } } }.ToString(Formatting.None) + ");";
         }
 
         private static string[] Photos(string dir)

@@ -48,7 +48,7 @@ namespace QQAlbumBatchDownload.Tests
             server.Start();
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
 
-            foreach (string key in new[] { "DateSearch", "专辑命名规则", "DelayAlbumCount", "DelayTime", "DownloadDir" })
+            foreach (string key in new[] { "DateSearch", "专辑命名规则", "DelayAlbumCount", "DelayTime", "DownloadDir", "自动延时", "延时秒数" })
             {
                 AppGlobal.config.setValue(key, "", false);
             }
@@ -110,6 +110,11 @@ namespace QQAlbumBatchDownload.Tests
         [Fact]
         public void DownloadsPhotosUpToTheTrialLimitAndWritesBothReports()
         {
+            // The default range 全部 takes albums of any date.
+            foreach (string photo in Directory.GetFiles(Path.Combine(root, "site", QQ, "albumB")))
+            {
+                File.SetLastWriteTime(photo, DateTime.Now.AddYears(-3));
+            }
             GatherTask task = Run();
 
             Assert.Equal(GatherStatus.Over, task.status);
@@ -158,6 +163,19 @@ namespace QQAlbumBatchDownload.Tests
             Assert.Equal(GatherStatus.Abort, task.status);
             Assert.Equal("中断运行。", task.remark);
             Assert.Empty(Saved());
+        }
+
+        [Fact]
+        public void WithAutoDelayAVideoIsSavedFromTheAddressItsLookupGives()
+        {
+            byte[] video = { 0, 0, 0, 0x18, 0x66 };
+            File.WriteAllBytes(Path.Combine(root, "site", QQ, "albumA", "v.mp4"), video);
+            AppGlobal.config.setValue("自动延时", "0", false);
+            AppGlobal.config.setValue("延时秒数", "0", false);
+
+            Run();
+
+            Assert.Equal(video, File.ReadAllBytes(Path.Combine(saveFolder, QQ, "albumA", "0004.jpg")));
         }
 
         [Fact]
