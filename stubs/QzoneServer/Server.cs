@@ -175,12 +175,13 @@ namespace QzoneServer
             {
                 string url = PhotoUrl(self, qq, id, photo);
                 bool video = photo.EndsWith(".mp4");
+                string shown = video ? url.Replace("/photo/", "/cover/") : url;
                 JObject entry = new JObject
                 {
                     { "name", Path.GetFileNameWithoutExtension(photo) },
                     { "desc", "" },
-                    { "url", video ? url.Replace("/photo/", "/cover/") : url },
-                    { "surl", video ? url.Replace("/photo/", "/cover/") : url },
+                    { "url", shown },
+                    { "surl", shown },
                     { "uploadtime", File.GetLastWriteTime(photo).ToString("yyyy-MM-dd HH:mm:ss") },
                 };
                 if (video)

@@ -99,6 +99,14 @@ namespace QQAlbumBatchDownload.Tests
             return Directory.Exists(saveFolder) ? Directory.GetFiles(saveFolder, "*", SearchOption.AllDirectories) : new string[0];
         }
 
+        void DateAlbumB3YearsBack()
+        {
+            foreach (string photo in Directory.GetFiles(Path.Combine(root, "site", QQ, "albumB")))
+            {
+                File.SetLastWriteTime(photo, DateTime.Now.AddYears(-3));
+            }
+        }
+
         static int DataRows(string file)
         {
             using (var stream = File.OpenRead(file))
@@ -111,10 +119,7 @@ namespace QQAlbumBatchDownload.Tests
         public void DownloadsPhotosUpToTheTrialLimitAndWritesBothReports()
         {
             // The default range 全部 takes albums of any date.
-            foreach (string photo in Directory.GetFiles(Path.Combine(root, "site", QQ, "albumB")))
-            {
-                File.SetLastWriteTime(photo, DateTime.Now.AddYears(-3));
-            }
+            DateAlbumB3YearsBack();
             GatherTask task = Run();
 
             Assert.Equal(GatherStatus.Over, task.status);
@@ -181,10 +186,7 @@ namespace QQAlbumBatchDownload.Tests
         [Fact]
         public void AlbumsOutsideTheDateRangeAreSkippedAndTheNamingRuleNamesTheFolders()
         {
-            foreach (string photo in Directory.GetFiles(Path.Combine(root, "site", QQ, "albumB")))
-            {
-                File.SetLastWriteTime(photo, DateTime.Now.AddYears(-3));
-            }
+            DateAlbumB3YearsBack();
             AppGlobal.config.setValue("DateSearch", "最近一年", false);
             AppGlobal.config.setValue("专辑命名规则", "[序号]-[专辑名]", false);
 
