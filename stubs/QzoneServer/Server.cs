@@ -151,7 +151,7 @@ namespace QzoneServer
         private static bool SignedIn(NameValueCollection query, string cookies)
         {
             string skey = (cookies ?? "").Split(';').Select(c => c.Trim()).Where(c => c.StartsWith("skey="))
-                .Select(c => HttpUtility.UrlDecode(c.Substring(5))).FirstOrDefault() ?? "";
+                .Select(c => c.Substring(5)).FirstOrDefault() ?? "";
             return query["g_tk"] == Hash33(skey).ToString();
         }
 
