@@ -101,8 +101,8 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             // becomes a single pattern. Blank lines are skipped.
             c = c.Replace("\n", "");
 
-            string[] urllist = c.Split('\r');
-            foreach (string str in urllist)
+            string[] patterns = c.Split('\r');
+            foreach (string str in patterns)
             {
                 if (!string.IsNullOrEmpty(str))
                 {
@@ -131,7 +131,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                 WorkingCount++;
             }
 
-            foreach (GatherTask RapidObj in list_task)
+            foreach (GatherTask task in list_task)
             {
                 if (EnableRunTask == false)
                 {
@@ -141,9 +141,9 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                 // If site.Init fails, the task counts as neither finished nor failed.
                 if (site.Init())
                 {
-                    RapidObj.cc = cc;
-                    RapidObj.LoginedQQ = LoginedQQ;
-                    if (site.execute(RapidObj))
+                    task.cc = cc;
+                    task.LoginedQQ = LoginedQQ;
+                    if (site.execute(task))
                     {
                         FinishedCount++;
                     }
@@ -168,12 +168,12 @@ namespace Obremex.QQAlbumBatchDownload.Gather
         public DataTable createDataTable()
         {
             DataTable dt = new DataTable("AlbumInfo");
-            dt.Columns.Add("No").ExtendedProperties.Add("aksize", 5);
-            dt.Columns.Add("QQ").ExtendedProperties.Add("aksize", 10);
-            dt.Columns.Add("AlbumName").ExtendedProperties.Add("aksize", 20);
-            dt.Columns.Add("AlbumDesc").ExtendedProperties.Add("aksize", 40);
-            dt.Columns.Add("PhotoName").ExtendedProperties.Add("aksize", 20);
-            dt.Columns.Add("PhotoDesc").ExtendedProperties.Add("aksize", 40);
+            dt.Columns.Add("No").ExtendedProperties.Add("ColumnWidth", 5);
+            dt.Columns.Add("QQ").ExtendedProperties.Add("ColumnWidth", 10);
+            dt.Columns.Add("AlbumName").ExtendedProperties.Add("ColumnWidth", 20);
+            dt.Columns.Add("AlbumDesc").ExtendedProperties.Add("ColumnWidth", 40);
+            dt.Columns.Add("PhotoName").ExtendedProperties.Add("ColumnWidth", 20);
+            dt.Columns.Add("PhotoDesc").ExtendedProperties.Add("ColumnWidth", 40);
 
             return dt;
         }
