@@ -391,7 +391,7 @@ namespace Obremex.QQAlbumBatchDownload
             this.Name = "SettingForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "设置";
-            this.Load += new System.EventHandler(this.KeywordSettingForm_Load);
+            this.Load += new System.EventHandler(this.SettingForm_Load);
             this.tabControl1.ResumeLayout(false);
             this.tpGather.ResumeLayout(false);
             this.tpGather.PerformLayout();

@@ -17,11 +17,11 @@ namespace Obremex.QQAlbumBatchDownload
         }
 
         /// <summary>
-        /// KeywordSettingForm_Load
+        /// SettingForm_Load
         /// </summary>
         /// <param name="sender">sender</param>
         /// <param name="e">e</param>
-        private void KeywordSettingForm_Load(object sender, EventArgs e)
+        private void SettingForm_Load(object sender, EventArgs e)
         {
             // Every setting follows one rule: a missing or empty config value falls back to a
             // default, here one thread. Save writes all keys back, so the defaults are persisted
