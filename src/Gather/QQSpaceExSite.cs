@@ -8,7 +8,6 @@ using System.Web;
 using System.IO;
 using System.Text;
 using System.Threading;
-using System.Runtime.CompilerServices;
 using Newtonsoft.Json.Linq;
 
 
@@ -148,7 +147,6 @@ namespace Obremex.QQAlbumBatchDownload.Gather
         /////////////////////////////////////////////////////////////
         
         // 执行任务
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool execute(GatherTask task)
         {
             try
@@ -215,7 +213,6 @@ namespace Obremex.QQAlbumBatchDownload.Gather
         }
 
         // 登录
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Login(string loginedQQ)
         {
             string url = string.Format("http://qzone.qq.com/?qq={0}", loginedQQ);
@@ -266,7 +263,6 @@ namespace Obremex.QQAlbumBatchDownload.Gather
         }
 
         // 获取下载配置信息
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool getDownloadInfo(GatherTask task)
         {
             task.status = GatherStatus.Spider;
@@ -313,7 +309,6 @@ namespace Obremex.QQAlbumBatchDownload.Gather
         }
 
         // 获取专辑列表
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private List<QQSpaceExAlbum> getAlbumList(GatherTask task)
         {
             task.status = GatherStatus.Spider;
@@ -630,7 +625,6 @@ namespace Obremex.QQAlbumBatchDownload.Gather
         }
 
         // 获取图片列表
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool getPhotoList(GatherTask task, QQSpaceExAlbum album)
         {
             task.status = GatherStatus.Spider;
@@ -996,7 +990,6 @@ namespace Obremex.QQAlbumBatchDownload.Gather
 
         }
         // 下载图片
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool downloadPhotos(GatherTask task, List<QQSpaceExAlbum> albums)
         {
             task.status = GatherStatus.Download;
@@ -1094,7 +1087,6 @@ namespace Obremex.QQAlbumBatchDownload.Gather
         }
 
         // 保存结果
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool saveResult(GatherTask task, List<QQSpaceExAlbum> albums)
         {
             string subdir = AppGlobal.config.getValue("登记保存文件夹");
@@ -1164,7 +1156,6 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             return true;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool save2file(GatherTask task, string filepath, bool isNew)
         {
             DataTable dt = createDataTable();
@@ -1178,7 +1169,6 @@ namespace Obremex.QQAlbumBatchDownload.Gather
         }
 
         // 创建DataTable
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public DataTable createDataTable()
         {
             // The column order must match the value order in appendAlbums. ColumnWidth is a width
@@ -1199,7 +1189,6 @@ namespace Obremex.QQAlbumBatchDownload.Gather
         }
 
         // 填充一个新专辑
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void appendAlbums(DataTable dt, GatherTask task, bool isNew)
         {
             // Rows are numbered from 1 across all albums. With isNew set, only fresh downloads are
