@@ -239,19 +239,19 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                     {
                         // This collects the leading run of '0' and 'o' characters, then removes
                         // that text from the value, so "o0012345" becomes "12345".
-                        string star = "";
+                        string leadingZeros = "";
                         foreach (char ch in ct.Value)
                         {
                             if (ch == '0' || ch == 'o')
                             {
-                                star += ch;
+                                leadingZeros += ch;
                                 continue;
                             }
 
                             break;
                         }
 
-                        loginedQQ = ct.Value.Replace(star, "");
+                        loginedQQ = ct.Value.Replace(leadingZeros, "");
                         break;
                     }
                 }
@@ -266,7 +266,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
         private bool getDownloadInfo(GatherTask task)
         {
             task.status = GatherStatus.Spider;
-            task.remark = string.Format("获取下载配置信息。");
+            task.remark = "获取下载配置信息。";
             GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "获取相册列表，如老万们返回是联通的情况请反复刷新任务。");
 
             string url = string.Format("http://b59502339ede2e2f072b96af37ac8105.qzone.qq.com/cgi-bin/cardshow2/dispatcher?up=1&g_tk=&uin={0}", task.TargetQQ);
@@ -398,14 +398,12 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                     int dayOfWeek = Convert.ToInt32(startTime.DayOfWeek.ToString("d"));
                     if (dayOfWeek == 0) dayOfWeek = 7;
                     startTime = startTime.AddDays(1 - dayOfWeek);
-                    var spec = endTime.AddDays(1 - dayOfWeek);
-                    endTime = spec.AddDays(6);
+                    endTime = endTime.AddDays(1 - dayOfWeek).AddDays(6);
                     break;
 
                 case "本月":
                     startTime = startTime.AddDays(1 - startTime.Day);
-                    var tmp = endTime.AddDays(1 - endTime.Day);
-                    endTime = tmp.AddMonths(1).AddDays(-1);
+                    endTime = endTime.AddDays(1 - endTime.Day).AddMonths(1).AddDays(-1);
                     break;
 
                 case "本季度":
@@ -414,9 +412,8 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                     startTime = startTime.AddMonths(0 - (startTime.Month - 1) % 3);
                     startTime = startTime.AddDays(1 - startTime.Day);
                     
-                    var spec1 = endTime.AddMonths(0 - (endTime.Month - 1) % 3);
-                    var tmp1 = spec1.AddDays(1 - spec1.Day);
-                    endTime = tmp1.AddMonths(3).AddDays(-1);
+                    var quarterMonth = endTime.AddMonths(0 - (endTime.Month - 1) % 3);
+                    endTime = quarterMonth.AddDays(1 - quarterMonth.Day).AddMonths(3).AddDays(-1);
                     break;
 
                 case "本年":
@@ -512,12 +509,6 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                         if (v6 != null)
                         {
                             long total = (long)v6.Value;
-                            JValue v2 = jo3["lastuploadtime"] as JValue;
-                            if (v2 != null)
-                            {
-                                string lastupload = v2.Value as string;
-                            }
-
                             string desc = "";
                             JValue v9 = jo3["desc"] as JValue;
                             if (v9 != null)
@@ -547,18 +538,18 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                             // 根据专辑时间再次过滤
                             if (!(lastuploadtime < startTime) && !(lastuploadtime > endTime))
                             {
-                                QQSpaceExAlbum album5 = new QQSpaceExAlbum();
-                                album5.Id = album_id;
+                                QQSpaceExAlbum album = new QQSpaceExAlbum();
+                                album.Id = album_id;
                                 // index counts only accepted albums and starts at 1. It is the
                                 // value used for [序号].
-                                album5.index = index;
-                                album5.Description = desc;
+                                album.index = index;
+                                album.Description = desc;
 
-                                album5.Url = album_shorturl;
-                                album5.PreviewUrl = iconurl;
-                                album5.PhotoCount = (int) total;
-                                album5.HasRight = (allowAccess == 1);
-                                album5.UpdateTime = lastuploadtime;
+                                album.Url = album_shorturl;
+                                album.PreviewUrl = iconurl;
+                                album.PhotoCount = (int) total;
+                                album.HasRight = (allowAccess == 1);
+                                album.UpdateTime = lastuploadtime;
 
                                 // 专辑名字处理
                                 string rule = AppGlobal.config.getValue("专辑命名规则");
@@ -590,26 +581,26 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                                 }
                                 folderName = folderName.Replace("[编号后四位]", shortId);
                                 folderName = folderName.Replace("[空]", "");
-                                album5.Name = CheckAlbumName(folderName);
+                                album.Name = CheckAlbumName(folderName);
 
                                 // Any priv value not listed leaves AuthMode at its default.
                                 switch (priv)
                                 {
                                     case 1:
-                                        album5.AuthMode = AuthMode.Public;
+                                        album.AuthMode = AuthMode.Public;
                                         break;
                                     case 3:
                                     case 4:
-                                        album5.AuthMode = AuthMode.Friend;
+                                        album.AuthMode = AuthMode.Friend;
                                         break;
                                     case 5:
-                                        album5.AuthMode = AuthMode.QA;
+                                        album.AuthMode = AuthMode.QA;
                                         break;
                                     default:
                                         break;
                                 }
 
-                                list.Add(album5);
+                                list.Add(album);
                                 index++;
                                 task.remark = string.Format("获取专辑列表。{0}", list.Count);
                                 GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "启用风险规避，获取专辑列表中");
@@ -664,11 +655,10 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             object[] args = new object[] { skey };
             // The hash of skey is passed positionally into the URL templates below, as g_tk. An
             // empty skey is still hashed.
-            object result = this.MSScriptControl.Run("getHash33", ref args);
+            object g_tk = this.MSScriptControl.Run("getHash33", ref args);
 
-            // code_session
-            string code_session = getCookieValue("ptlogin2.qq.com", "pt2gguin");
-            if (string.IsNullOrEmpty(code_session))
+            string pt2gguin = getCookieValue("ptlogin2.qq.com", "pt2gguin");
+            if (string.IsNullOrEmpty(pt2gguin))
             {
                 args = new object[] { };
                 this.MSScriptControl.Run("loadfile", ref args).ToString();
@@ -681,20 +671,20 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             {
                 url = "{0}/cgi-bin/floruit?uin={5}&fuin={3}&appid=4&session={1}&inCharset=utf-8&outCharset=utf-8&source=qzone&plat=qzone&format=jsonp&sortOrder=1&idcNum=4&start=0&num=10&mode=0&sortOrder=1&pageStart=0&pageNum=15&callbackFun=viewer&_=1404498624896";
 
-                url = string.Format(url, task.PhotoListDomain, task.IdcNo, task.TargetQQ, album.Id, result, task.LoginedQQ);
+                url = string.Format(url, task.PhotoListDomain, task.IdcNo, task.TargetQQ, album.Id, g_tk, task.LoginedQQ);
                 webRequest.getStringData(url, cc, Encoding.GetEncoding("UTF-8"));
             }
 
             // 从配置文件加载参数
-            string sPage = AppGlobal.config.getValue("DelayAlbumCount");
+            string sStep = AppGlobal.config.getValue("DelayAlbumCount");
 
-            if (string.IsNullOrEmpty(sPage))
+            if (string.IsNullOrEmpty(sStep))
             {
-                sPage = "5";
+                sStep = "5";
             }
             // Int32.Parse throws on a non-numeric setting, and that exception is caught in
             // execute. istep must be non-zero, because it is used as a modulus.
-            int istep = Int32.Parse(sPage);
+            int istep = Int32.Parse(sStep);
             
             string sSleepTime = AppGlobal.config.getValue("DelayTime");
             if (string.IsNullOrEmpty(sSleepTime))
@@ -725,12 +715,12 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                     }
 
                     Thread.Sleep(1000);
-                    task.remark = string.Format("任务已暂停。");
+                    task.remark = "任务已暂停。";
                     GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "任务已暂停，等待继续。");
                 }
 
                 string url2 = "{0}/cgi-bin/floruit?g_tk={4}&topicId={2}&hostUin={1}&inCharset=utf-8&outCharset=utf-8&source=qzone&plat=qzone&format=jsonp&sortOrder=1&idcNum=4&start={6}&num=500&mode=0&sortOrder=1&pageStart=0&pageNum=15&callbackFun=viewer&_=1404498624896";
-                url2 = string.Format(url2, task.PhotoDomain, task.TargetQQ, album.Id, task.LoginedQQ, result, task.IdcNo, photo_index);
+                url2 = string.Format(url2, task.PhotoDomain, task.TargetQQ, album.Id, task.LoginedQQ, g_tk, task.IdcNo, photo_index);
 
                 // The offset advances before the request is made, so a page skipped by continue
                 // below still moves the next request on by 500.
@@ -819,47 +809,47 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                                 break;
                             }
 
-                            string fileID = "";
+                            string fileUrl = "";
                             // Only when 自动延时 is "0" does each photo get the fixed delay and the
                             // video lookup. Any other value, including unset, goes straight to
                             // origin_url or url.
-                            string update_time = AppGlobal.config.getValue("自动延时");
-                            if (update_time == "0")
+                            string autoDelay = AppGlobal.config.getValue("自动延时");
+                            if (autoDelay == "0")
                             {
-                                string str3 = AppGlobal.config.getValue("延时秒数");
-                                if (string.IsNullOrEmpty(str3))
+                                string delaySeconds = AppGlobal.config.getValue("延时秒数");
+                                if (string.IsNullOrEmpty(delaySeconds))
                                 {
-                                    str3 = "5";
+                                    delaySeconds = "5";
                                 }
                                 // 延时秒数 may be fractional, for example "1.5" becomes 1500 ms.
                                 // double.Parse uses the current culture's decimal separator.
-                                Thread.Sleep((int)(1000 * double.Parse(str3)));
+                                Thread.Sleep((int)(1000 * double.Parse(delaySeconds)));
 
                                 JValue v1 = jo2["is_video"] as JValue;
                                 if (v1 != null && (long)v1.Value == 1)
                                 {
                                     JValue val3 = jo2["video_info"] as JValue;
-                                    string str4 = val3.Value.ToString();
+                                    string videoId = val3.Value.ToString();
                                     JValue val4 = jo2["url"] as JValue;
 
                                     string uin = RegexHelper.MatchOnce(val4.Value.ToString(), "uin=(\\d+)");
                                     webRequest.IsManualPostCookie = true;
                                     webRequest.CookieContainer2CookieString("Cookie", cc);
 
-                                    string url3 = string.Format("{0}/cgi-bin/floruit?mode=3&t=20902&video_id={3}&lloc={2}&uin={4}&g_tk={1}&inCharset=utf-8&outCharset=utf-8&source=qzone&plat=qzone&format=jsonp&sortOrder=1&idcNum=4&start=0&num=20", new object[] { task.PhotoDomain, result, uin, str4, task.LoginedQQ, task.TargetQQ });
-                                    string str5 = webRequest.getStringData(url3, cc, "UTF-8", 2);
+                                    string videoUrl = string.Format("{0}/cgi-bin/floruit?mode=3&t=20902&video_id={3}&lloc={2}&uin={4}&g_tk={1}&inCharset=utf-8&outCharset=utf-8&source=qzone&plat=qzone&format=jsonp&sortOrder=1&idcNum=4&start=0&num=20", new object[] { task.PhotoDomain, g_tk, uin, videoId, task.LoginedQQ, task.TargetQQ });
+                                    string videoResult = webRequest.getStringData(videoUrl, cc, "UTF-8", 2);
 
                                     // This retries up to five more times while the response is 200
                                     // characters or shorter.
                                     for (int k = 0; k < 5; k++)
                                     {
-                                        if (str5.Length > 200)
+                                        if (videoResult.Length > 200)
                                         {
                                             break;
                                         }
 
-                                        str5 = webRequest.getStringData(url3, cc, "UTF-8", 2);
-                                        if (str5.Contains("相册不存在或已被删除"))
+                                        videoResult = webRequest.getStringData(videoUrl, cc, "UTF-8", 2);
+                                        if (videoResult.Contains("相册不存在或已被删除"))
                                         {
                                             task.remark = "任务异常中一个断";
                                             GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "启用风险规避，不再加载相片列表");
@@ -869,8 +859,8 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                                         }
                                     }
 
-                                    str5 = StringHelper.getBlockContent(str5, "viewer(", ");");
-                                    JObject c5 = JObject.Parse(str5);
+                                    videoResult = StringHelper.getBlockContent(videoResult, "viewer(", ");");
+                                    JObject c5 = JObject.Parse(videoResult);
                                     if (c5 != null)
                                     {
                                         JObject c6 = c5["data"] as JObject;
@@ -883,10 +873,10 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                                                 {
                                                     JObject c8 = c7[k] as JObject;
                                                     JValue c9 = c8["video_id"] as JValue;
-                                                    if (c9 != null && (c9.Value.ToString() == str4))
+                                                    if (c9 != null && (c9.Value.ToString() == videoId))
                                                     {
                                                         JValue val2 = c8["download_url"] as JValue;
-                                                        fileID = val2.Value.ToString();
+                                                        fileUrl = val2.Value.ToString();
                                                         break;
                                                     }
                                                 }
@@ -899,21 +889,21 @@ namespace Obremex.QQAlbumBatchDownload.Gather
 
                             // The file source is chosen in order: the video download_url, then
                             // origin_url, then url. A photo with none of them is skipped.
-                            if (string.IsNullOrEmpty(fileID))
+                            if (string.IsNullOrEmpty(fileUrl))
                             {
                                 JValue val5 = jo2["origin_url"] as JValue;
                                 if (val5 != null)
                                 {
-                                    fileID = val5.Value.ToString();
+                                    fileUrl = val5.Value.ToString();
                                 }
                             }
 
-                            if (string.IsNullOrEmpty(fileID))
+                            if (string.IsNullOrEmpty(fileUrl))
                             {
                                 JValue val6 = jo2["url"] as JValue;
                                 if (val6 != null)
                                 {
-                                    fileID = val6.Value.ToString();
+                                    fileUrl = val6.Value.ToString();
                                 }
                             }
                             else
@@ -925,7 +915,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                                 }
                             }
 
-                            if (!string.IsNullOrEmpty(fileID))
+                            if (!string.IsNullOrEmpty(fileUrl))
                             {
                                 JValue v4 = jo2["surl"] as JValue;
                                 if (v4 == null)
@@ -934,14 +924,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                                     break;
                                 }
 
-                                string item = v4.Value as string;
-                                string url_middle = "";
-                                JValue v5 = jo2["url"] as JValue;
-                                if (v5 != null)
-                                {
-                                    url_middle = v5.Value as string;
-                                }
-
+                                string surl = v4.Value as string;
                                 string desc = "";
                                 JValue v6 = jo2["desc"] as JValue;
                                 if (v6 != null)
@@ -974,7 +957,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                                     name = name.Replace("\t", "");
                                 }
 
-                                album.Photos.Add(QQSpaceExPhoto.createPhoto(task, album, start, item, fileID, name, desc, uploadtime));
+                                album.Photos.Add(QQSpaceExPhoto.createPhoto(task, album, start, surl, fileUrl, name, desc, uploadtime));
                                 start++;
                             }
                         }
@@ -994,7 +977,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
         {
             task.status = GatherStatus.Download;
             task.switchtime = DateTime.Now;
-            task.remark = string.Format("开始下载照片。");
+            task.remark = "开始下载照片。";
             GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "开始下载当前任务的财富。..");
 
             int existCount = 0;
@@ -1029,7 +1012,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                         }
 
                         Thread.Sleep(1000);
-                        task.remark = string.Format("任务已暂停。");
+                        task.remark = "任务已暂停。";
                         GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "任务已暂停，等待继续。");
                     }
 
@@ -1102,7 +1085,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             var stage1namestart = string.Format("{0}/{1}stage1-{2}", subdir, task.TargetQQ, time);
             // The stage1 report lists every photo, as <subdir>/<QQ>stage1-<yyyy-MM-dd-HH>.xls. The
             // path is relative, so it resolves against the current directory.
-            string filepath = string.Format(stage1namestart + ".xls");
+            string filepath = stage1namestart + ".xls";
 
             bool flag = save2file(task, filepath, false); 
 
@@ -1234,7 +1217,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             // lTime is seconds since 1970-01-01, with no time-zone conversion, so 86400 gives
             // 1970-01-02 00:00.
             DateTime time = new DateTime(1970, 1, 1);
-            return time.AddSeconds((double)lTime);
+            return time.AddSeconds(lTime);
         }
     }
 }
