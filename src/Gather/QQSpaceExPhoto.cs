@@ -185,9 +185,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             // The target folder must exist before Download2File writes into it.
             Obremex.CommonLib.IO.Path.createFolder(targetFolder);
 
-            string fileName = this.Filepath;
-
-            if (Obremex.CommonLib.Net.Download.Download2File(this.Url, fileName,2,10))
+            if (Obremex.CommonLib.Net.Download.Download2File(this.Url, this.Filepath,2,10))
             {//下载指定的url文件，并保存到指定文件                
                 this.Status = DownloadStatus.Success;
 
@@ -197,7 +195,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             {
                 // The backup address is tried only when it is non-empty. Status becomes Failed
                 // only after both attempts fail.
-                if (!string.IsNullOrEmpty(this.Url4Bak) && Obremex.CommonLib.Net.Download.Download2File(this.Url4Bak, fileName,2,10))
+                if (!string.IsNullOrEmpty(this.Url4Bak) && Obremex.CommonLib.Net.Download.Download2File(this.Url4Bak, this.Filepath,2,10))
                 {//下载指定的url文件，并保存到指定文件   
                     
 
@@ -284,14 +282,14 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             p.Description = desc;
             p.UploadTime = DateTime.Parse(uploadtime);
 
-            string dirPlan = Obremex.CommonLib.App.Global.config.getValue("DownloadDir");//文件模板
-            if (string.IsNullOrEmpty(dirPlan))
+            string fileTemplate = Obremex.CommonLib.App.Global.config.getValue("DownloadDir");//文件模板
+            if (string.IsNullOrEmpty(fileTemplate))
             {
-                dirPlan = "<%Num%>";
+                fileTemplate = "<%Num%>";
             }
 
 
-            filename = dirPlan;
+            filename = fileTemplate;
             
             filename = filename.Replace("<%Photo%>", p.Name);
             filename = filename.Replace("<%Description%>", CleanPathPart(desc));
