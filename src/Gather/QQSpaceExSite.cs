@@ -289,20 +289,20 @@ namespace Obremex.QQAlbumBatchDownload.Gather
 
                 // dispatch_serv names the import_sec entry that holds each card's URL. All three
                 // domains are taken from that same entry name.
-                XmlNode node = doc.SelectSingleNode("instance/template/@dispatch_serv");
+                XmlNode dispatchNode = doc.SelectSingleNode("instance/template/@dispatch_serv");
 
-                XmlNode node2 = doc.SelectSingleNode(string.Format("instance/cardset/card[@id=\"qzone_photo_panalbum\"]/data/imports/import_sec[@name=\"{0}\"]/@url", node.InnerText));
-                task.AlbumDomain = node2.InnerText;
+                XmlNode albumNode = doc.SelectSingleNode(string.Format("instance/cardset/card[@id=\"qzone_photo_panalbum\"]/data/imports/import_sec[@name=\"{0}\"]/@url", dispatchNode.InnerText));
+                task.AlbumDomain = albumNode.InnerText;
 
-                XmlNode node3 = doc.SelectSingleNode(string.Format("instance/cardset/card[@id=\"qzone_photo_panphotolist\"]/data/imports/import_sec[@name=\"{0}\"]/@url", node.InnerText));
-                task.PhotoListDomain = node3.InnerText;
+                XmlNode photoListNode = doc.SelectSingleNode(string.Format("instance/cardset/card[@id=\"qzone_photo_panphotolist\"]/data/imports/import_sec[@name=\"{0}\"]/@url", dispatchNode.InnerText));
+                task.PhotoListDomain = photoListNode.InnerText;
 
-                XmlNode node4 = doc.SelectSingleNode(string.Format("instance/cardset/card[@id=\"qzone_photo_panphotodata\"]/data/imports/import_sec[@name=\"{0}\"]/@url", node.InnerText));
-                task.PhotoDomain = node4.InnerText;
+                XmlNode photoNode = doc.SelectSingleNode(string.Format("instance/cardset/card[@id=\"qzone_photo_panphotodata\"]/data/imports/import_sec[@name=\"{0}\"]/@url", dispatchNode.InnerText));
+                task.PhotoDomain = photoNode.InnerText;
 
                 // IDC机房编号
-                XmlNode node5 = doc.SelectSingleNode("instance/cardset/idcno");
-                task.IdcNo = node5.InnerText;
+                XmlNode idcNode = doc.SelectSingleNode("instance/cardset/idcno");
+                task.IdcNo = idcNode.InnerText;
             }
 
             return true;
@@ -450,85 +450,85 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                     break;
                 }
 
-                JObject jo3 = array[i] as JObject;
-                if (jo3 == null)
+                JObject albumJson = array[i] as JObject;
+                if (albumJson == null)
                 {
                     break;
                 }
 
-                JValue v5 = jo3["priv"] as JValue;
-                if (v5 == null)
+                JValue privValue = albumJson["priv"] as JValue;
+                if (privValue == null)
                 {
                     break;
                 }
 
                 // The cast assumes a JSON integer, which Json.NET holds as long. A float or string
                 // value throws InvalidCastException here.
-                long priv = (long)v5.Value;
+                long priv = (long)privValue.Value;
 
-                JValue v = jo3["id"] as JValue;
-                if (v == null)
+                JValue idValue = albumJson["id"] as JValue;
+                if (idValue == null)
                 {
                     break;
                 }
 
                 // An id that is not a JSON string yields null, and the album is skipped.
-                string album_id = v.Value as string;
+                string album_id = idValue.Value as string;
 
                 if (!string.IsNullOrEmpty(album_id))
                 {
                     var album_shorturl = string.Format("http://user.qzone.qq.com/{0}/photo/{1}", task.TargetQQ, album_id, task.PhotoDomain);
 
                     string albumname = "";
-                    JValue v3 = jo3["name"] as JValue;
-                    if (v3 != null)
+                    JValue nameValue = albumJson["name"] as JValue;
+                    if (nameValue != null)
                     {
-                        albumname = v3.Value as string;
+                        albumname = nameValue.Value as string;
                     }
 
                     string iconurl = "";
-                    JValue v4 = jo3["pre"] as JValue;
-                    if (v4 != null)
+                    JValue preValue = albumJson["pre"] as JValue;
+                    if (preValue != null)
                     {
-                        iconurl = v4.Value as string;
+                        iconurl = preValue.Value as string;
                     }
 
-                    JValue v1 = jo3["createtime"] as JValue;
-                    if (v1 != null)
+                    JValue createtimeValue = albumJson["createtime"] as JValue;
+                    if (createtimeValue != null)
                     {
-                        long createtime = (long)v1.Value;
+                        long createtime = (long)createtimeValue.Value;
                     }
 
-                    JValue v8 = jo3["allowAccess"] as JValue;
+                    JValue allowAccessValue = albumJson["allowAccess"] as JValue;
                     // Albums lacking allowAccess or total are skipped without a message.
-                    if (v8 != null)
+                    if (allowAccessValue != null)
                     {
-                        long allowAccess = (long)v8.Value;
+                        long allowAccess = (long)allowAccessValue.Value;
 
-                        JValue v6 = jo3["total"] as JValue;
-                        if (v6 != null)
+                        JValue totalValue = albumJson["total"] as JValue;
+                        if (totalValue != null)
                         {
-                            long total = (long)v6.Value;
+                            long total = (long)totalValue.Value;
                             string desc = "";
-                            JValue v9 = jo3["desc"] as JValue;
-                            if (v9 != null)
+                            JValue descValue = albumJson["desc"] as JValue;
+                            if (descValue != null)
                             {
-                                desc = v9.Value as string;
+                                desc = descValue.Value as string;
                             }
 
-                            JValue v7 = jo3["modifytime"] as JValue;
+                            JValue timeValue = albumJson["modifytime"] as JValue;
                             DateTime? lastuploadtime = null;
-                            if (v7 != null)
+                            if (timeValue != null)
                             {
-                                long modifytime = (long)v7.Value;
+                                long modifytime = (long)timeValue.Value;
                                 // A modifytime of 0 falls back to lastuploadtime, so the date
                                 // filter and [更新时间] use whichever is set.
                                 if (modifytime == 0)
                                 {
-                                    v7 = jo3["lastuploadtime"] as JValue;
-                                    if (v7 != null)
+                                    timeValue = albumJson["lastuploadtime"] as JValue;
+                                    if (timeValue != null)
                                     {
-                                        modifytime = (long)v7.Value;
+                                        modifytime = (long)timeValue.Value;
                                     }
                                 }
 
@@ -801,8 +801,8 @@ namespace Obremex.QQAlbumBatchDownload.Gather
 
                         for (int j = 0; j < array.Count; j++)
                         {
-                            JObject jo2 = array[j] as JObject;
-                            if (jo2 == null)
+                            JObject photoJson = array[j] as JObject;
+                            if (photoJson == null)
                             {
                                 // A non-object entry ends the rest of this page, not just this
                                 // item.
@@ -825,14 +825,14 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                                 // double.Parse uses the current culture's decimal separator.
                                 Thread.Sleep((int)(1000 * double.Parse(delaySeconds)));
 
-                                JValue v1 = jo2["is_video"] as JValue;
-                                if (v1 != null && (long)v1.Value == 1)
+                                JValue isVideoValue = photoJson["is_video"] as JValue;
+                                if (isVideoValue != null && (long)isVideoValue.Value == 1)
                                 {
-                                    JValue val3 = jo2["video_info"] as JValue;
-                                    string videoId = val3.Value.ToString();
-                                    JValue val4 = jo2["url"] as JValue;
+                                    JValue videoInfoValue = photoJson["video_info"] as JValue;
+                                    string videoId = videoInfoValue.Value.ToString();
+                                    JValue urlValue = photoJson["url"] as JValue;
 
-                                    string uin = RegexHelper.MatchOnce(val4.Value.ToString(), "uin=(\\d+)");
+                                    string uin = RegexHelper.MatchOnce(urlValue.Value.ToString(), "uin=(\\d+)");
                                     webRequest.IsManualPostCookie = true;
                                     webRequest.CookieContainer2CookieString("Cookie", cc);
 
@@ -860,23 +860,23 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                                     }
 
                                     videoResult = StringHelper.getBlockContent(videoResult, "viewer(", ");");
-                                    JObject c5 = JObject.Parse(videoResult);
-                                    if (c5 != null)
+                                    JObject videoJson = JObject.Parse(videoResult);
+                                    if (videoJson != null)
                                     {
-                                        JObject c6 = c5["data"] as JObject;
-                                        if (c6 != null)
+                                        JObject videoData = videoJson["data"] as JObject;
+                                        if (videoData != null)
                                         {
-                                            JArray c7 = c6["items"] as JArray;
-                                            if (c7 != null)
+                                            JArray videoItems = videoData["items"] as JArray;
+                                            if (videoItems != null)
                                             {
-                                                for (int k = 0; k < c7.Count; k++)
+                                                for (int k = 0; k < videoItems.Count; k++)
                                                 {
-                                                    JObject c8 = c7[k] as JObject;
-                                                    JValue c9 = c8["video_id"] as JValue;
-                                                    if (c9 != null && (c9.Value.ToString() == videoId))
+                                                    JObject videoItem = videoItems[k] as JObject;
+                                                    JValue videoIdValue = videoItem["video_id"] as JValue;
+                                                    if (videoIdValue != null && (videoIdValue.Value.ToString() == videoId))
                                                     {
-                                                        JValue val2 = c8["download_url"] as JValue;
-                                                        fileUrl = val2.Value.ToString();
+                                                        JValue downloadUrlValue = videoItem["download_url"] as JValue;
+                                                        fileUrl = downloadUrlValue.Value.ToString();
                                                         break;
                                                     }
                                                 }
@@ -891,59 +891,59 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                             // origin_url, then url. A photo with none of them is skipped.
                             if (string.IsNullOrEmpty(fileUrl))
                             {
-                                JValue val5 = jo2["origin_url"] as JValue;
-                                if (val5 != null)
+                                JValue originUrlValue = photoJson["origin_url"] as JValue;
+                                if (originUrlValue != null)
                                 {
-                                    fileUrl = val5.Value.ToString();
+                                    fileUrl = originUrlValue.Value.ToString();
                                 }
                             }
 
                             if (string.IsNullOrEmpty(fileUrl))
                             {
-                                JValue val6 = jo2["url"] as JValue;
-                                if (val6 != null)
+                                JValue urlValue = photoJson["url"] as JValue;
+                                if (urlValue != null)
                                 {
-                                    fileUrl = val6.Value.ToString();
+                                    fileUrl = urlValue.Value.ToString();
                                 }
                             }
                             else
                             {
-                                JValue v7 = jo2["is_video"] as JValue;
-                                if (v7 != null)
+                                JValue isVideoValue = photoJson["is_video"] as JValue;
+                                if (isVideoValue != null)
                                 {
-                                    v7.Value.ToString();
+                                    isVideoValue.Value.ToString();
                                 }
                             }
 
                             if (!string.IsNullOrEmpty(fileUrl))
                             {
-                                JValue v4 = jo2["surl"] as JValue;
-                                if (v4 == null)
+                                JValue surlValue = photoJson["surl"] as JValue;
+                                if (surlValue == null)
                                 {
                                     // A missing surl also ends the rest of the page.
                                     break;
                                 }
 
-                                string surl = v4.Value as string;
+                                string surl = surlValue.Value as string;
                                 string desc = "";
-                                JValue v6 = jo2["desc"] as JValue;
-                                if (v6 != null)
+                                JValue descValue = photoJson["desc"] as JValue;
+                                if (descValue != null)
                                 {
-                                    desc = v6.Value as string;
+                                    desc = descValue.Value as string;
                                 }
 
                                 string name = "";
-                                JValue v8 = jo2["name"] as JValue;
-                                if (v8 != null)
+                                JValue nameValue = photoJson["name"] as JValue;
+                                if (nameValue != null)
                                 {
-                                    name = v8.Value as string;
+                                    name = nameValue.Value as string;
                                 }
 
                                 string uploadtime = "";
-                                JValue v9 = jo2["uploadtime"] as JValue;
-                                if (v9 != null)
+                                JValue uploadtimeValue = photoJson["uploadtime"] as JValue;
+                                if (uploadtimeValue != null)
                                 {
-                                    uploadtime = v9.Value as string;
+                                    uploadtime = uploadtimeValue.Value as string;
                                 }
 
                                 if (string.IsNullOrEmpty(name))
