@@ -719,8 +719,8 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                     GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "任务已暂停，等待继续。");
                 }
 
-                string url2 = "{0}/cgi-bin/floruit?g_tk={4}&topicId={2}&hostUin={1}&inCharset=utf-8&outCharset=utf-8&source=qzone&plat=qzone&format=jsonp&sortOrder=1&idcNum=4&start={6}&num=500&mode=0&sortOrder=1&pageStart=0&pageNum=15&callbackFun=viewer&_=1404498624896";
-                url2 = string.Format(url2, task.PhotoDomain, task.TargetQQ, album.Id, task.LoginedQQ, g_tk, task.IdcNo, photo_index);
+                string pageUrl = "{0}/cgi-bin/floruit?g_tk={4}&topicId={2}&hostUin={1}&inCharset=utf-8&outCharset=utf-8&source=qzone&plat=qzone&format=jsonp&sortOrder=1&idcNum=4&start={6}&num=500&mode=0&sortOrder=1&pageStart=0&pageNum=15&callbackFun=viewer&_=1404498624896";
+                pageUrl = string.Format(pageUrl, task.PhotoDomain, task.TargetQQ, album.Id, task.LoginedQQ, g_tk, task.IdcNo, photo_index);
 
                 // The offset advances before the request is made, so a page skipped by continue
                 // below still moves the next request on by 500.
@@ -739,7 +739,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                     }
                 }
                 Log.OutputInfo(string.Format("LoginedQQ:[{0}]", task.LoginedQQ));
-                Log.OutputInfo(string.Format("albumurl:[{0}]", url2));
+                Log.OutputInfo(string.Format("albumurl:[{0}]", pageUrl));
 
                 string refer = string.Format("http://user.qzone.qq.com/{0}", task.TargetQQ);
                 webRequest.Refer = refer;
@@ -750,12 +750,12 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                 // Up to three attempts are made back to back, with no delay between them.
                 for (int j = 1; j <= 3; j++)
                 {
-                    result2 = webRequest.getStringData(url2, cc, Encoding.GetEncoding("UTF-8"));
+                    result2 = webRequest.getStringData(pageUrl, cc, Encoding.GetEncoding("UTF-8"));
                     if (!string.IsNullOrEmpty(result2)) break;
                 }
                 if (string.IsNullOrEmpty(result2))
                 {
-                    Log.OutputInfo(string.Format("专辑[{0}]-[{1}]没有抓取成功 url:{2}", album.Name, i, url2));
+                    Log.OutputInfo(string.Format("专辑[{0}]-[{1}]没有抓取成功 url:{2}", album.Name, i, pageUrl));
                     continue;
                 }
                 else if (!result2.Contains("viewer("))
@@ -775,14 +775,14 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                     return false;
                 }
                 string str2 = StringHelper.getBlockContent(result2, "viewer(", ");");
-                JObject data1 = JObject.Parse(str2);
-                if (data1 == null)
+                JObject pageData = JObject.Parse(str2);
+                if (pageData == null)
                 {
                     Log.OutputInfo(string.Format("专辑[{0}]相片列表解析失败", album.Name));
                 }
                 else
                 {
-                    JObject jo = data1["data"] as JObject;
+                    JObject jo = pageData["data"] as JObject;
                     if (jo != null)
                     {
                         // The photo array is read from photoList, or from items when photoList is
@@ -1087,15 +1087,15 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             // path is relative, so it resolves against the current directory.
             string filepath = stage1namestart + ".xls";
 
-            bool flag = save2file(task, filepath, false); 
+            bool stage1Saved = save2file(task, filepath, false); 
 
             //------------------
             var stage2name = string.Format("{0}/{1}/{2}", subdir, time, task.TargetQQ);
             var stage2path = string.Format("{0}/{1}stage2-{2}.xls", stage2name, task.TargetQQ, time);
 
             
-            bool flag2 = save2file(task, stage2path, true);
-            if (flag && flag2)
+            bool stage2Saved = save2file(task, stage2path, true);
+            if (stage1Saved && stage2Saved)
             {
                 //------------------
                 task.status = GatherStatus.Over;
