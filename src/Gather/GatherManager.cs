@@ -56,12 +56,12 @@ namespace Obremex.QQAlbumBatchDownload.Gather
         {
             get
             {
-                int t = 0;
+                int count = 0;
                 lock (mWorkingCountLock)
                 {
-                    t = mWorkingCount;
+                    count = mWorkingCount;
                 }
-                return t;
+                return count;
             }
             set { mWorkingCount = value; }
         }
@@ -96,17 +96,17 @@ namespace Obremex.QQAlbumBatchDownload.Gather
 
         protected bool read_regex_pattern()
         {
-            string c = Obremex.CommonLib.IO.File.readEntireFileContent(Application.StartupPath + "/datasource/QQSpaceexRegex.txt");
+            string content = Obremex.CommonLib.IO.File.readEntireFileContent(Application.StartupPath + "/datasource/QQSpaceexRegex.txt");
             // Removing "\n" and then splitting on "\r" handles CRLF and CR files; an LF-only file
             // becomes a single pattern. Blank lines are skipped.
-            c = c.Replace("\n", "");
+            content = content.Replace("\n", "");
 
-            string[] patterns = c.Split('\r');
-            foreach (string str in patterns)
+            string[] patterns = content.Split('\r');
+            foreach (string pattern in patterns)
             {
-                if (!string.IsNullOrEmpty(str))
+                if (!string.IsNullOrEmpty(pattern))
                 {
-                    listPattern.Add(str);
+                    listPattern.Add(pattern);
                 }
             }
             return true;
