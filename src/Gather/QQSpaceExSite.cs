@@ -67,10 +67,10 @@ namespace Obremex.QQAlbumBatchDownload.Gather
 
             Log.OutputInfo("scriptSite初始化。");
             string jsfile = string.Format(@"{0}/GatherSite/QQSpaceEx/qzfl.v1.2.min.js", System.Windows.Forms.Application.StartupPath);
-            bool flag = AddCodeFromFile(jsfile);
+            bool loaded = AddCodeFromFile(jsfile);
             Log.OutputInfo("scriptSite初始化结束。");
 
-            return flag;
+            return loaded;
         }
 
         // 从文件获取脚本代码
@@ -86,15 +86,15 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                 return false;
             }
 
-            string str = FileHelper.readEntireFileContent(filename);
-            this.MSScriptControl.AddCode(str);
+            string code = FileHelper.readEntireFileContent(filename);
+            this.MSScriptControl.AddCode(code);
             return true;
         }
 
         // ========================================= 添加方法
         public string getCookieString(string domain)
         {
-            string str = "";
+            string cookieString = "";
             // GetCookies also returns cookies set for parent domains such as ".qq.com" when they
             // match this host.
             foreach (Cookie cook in cc.GetCookies(new Uri("http://" + domain)))
@@ -102,23 +102,23 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                 // The value is decoded for the header only; the container keeps it as it is.
                 // The result is "name=value; " pairs with a trailing "; ", or an empty string when
                 // no cookie matches.
-                str += string.Format("{0}={1}; ", cook.Name, System.Web.HttpUtility.UrlDecode(cook.Value));
+                cookieString += string.Format("{0}={1}; ", cook.Name, System.Web.HttpUtility.UrlDecode(cook.Value));
             }
-            return str;
+            return cookieString;
         }
 
         public string getCookieValue(string domain, string name)
         {
-            string str = "";
+            string value = "";
             foreach (Cookie cook in cc.GetCookies(new Uri("http://" + domain)))
             {
                 if (cook.Name == name)
                 {
-                    str = System.Web.HttpUtility.UrlDecode(cook.Value);
+                    value = System.Web.HttpUtility.UrlDecode(cook.Value);
                     break;
                 }
             }
-            return str;
+            return value;
         }
 
         /// <summary>
@@ -349,14 +349,14 @@ namespace Obremex.QQAlbumBatchDownload.Gather
 
             // The album list comes back as JSONP. The marker here must match the callback
             // parameter in the URL above.
-            string str = StringHelper.getBlockContent(result, "shine0_Callback(", ");");
-            JObject jo = JObject.Parse(str);
-            if (jo == null)
+            string albumListText = StringHelper.getBlockContent(result, "shine0_Callback(", ");");
+            JObject albumListJson = JObject.Parse(albumListText);
+            if (albumListJson == null)
             {
                 return list;
             }
 
-            JObject data = jo["data"] as JObject;
+            JObject data = albumListJson["data"] as JObject;
             if (data == null)
             {
                 return list;
@@ -368,8 +368,8 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                 return list;
             }
 
-            JArray array = data["albumList"] as JArray;
-            if (array == null)
+            JArray albumArray = data["albumList"] as JArray;
+            if (albumArray == null)
             {
                 return list;
             }
@@ -443,14 +443,14 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             int index = 1;
 
             // 进行上层应用层过滤
-            for (int i = 0; i < array.Count; i++)
+            for (int i = 0; i < albumArray.Count; i++)
             {
                 if (!GatherManager.Instance.EnableRunTask)
                 {
                     break;
                 }
 
-                JObject albumJson = array[i] as JObject;
+                JObject albumJson = albumArray[i] as JObject;
                 if (albumJson == null)
                 {
                     break;
@@ -637,10 +637,10 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             }
             Log.OutputInfo(string.Format("获取专辑[{0}]的图片列表。", album.Name));
 
-            // Integer division gives the number of full 500-photo pages. The loop runs num+1
+            // Integer division gives the number of full 500-photo pages. The loop runs fullPages+1
             // times: 1200 photos means 3 requests at offsets 0, 500 and 1000, and 1000 photos also
             // means 3, the last at offset 1000.
-            long num = album.PhotoCount / 500;
+            long fullPages = album.PhotoCount / 500;
             string skey = "";
 
             foreach (Cookie ct in cc.GetCookies(new Uri("http://qzone.qq.com")))
@@ -698,7 +698,7 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             int start = 1;
             int photo_index = 0;
 
-            for (long i = 0; i <= num; i += 1)
+            for (long i = 0; i <= fullPages; i += 1)
             {
                 if (!GatherManager.Instance.EnableRunTask)
                 {
@@ -746,27 +746,27 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                 webRequest.IsManualPostCookie = true;
                 webRequest.SetHeaderValue("Cookie", getCookieString("qzone.qq.com"));
 
-                string result2 = "";
+                string pageResult = "";
                 // Up to three attempts are made back to back, with no delay between them.
                 for (int j = 1; j <= 3; j++)
                 {
-                    result2 = webRequest.getStringData(pageUrl, cc, Encoding.GetEncoding("UTF-8"));
-                    if (!string.IsNullOrEmpty(result2)) break;
+                    pageResult = webRequest.getStringData(pageUrl, cc, Encoding.GetEncoding("UTF-8"));
+                    if (!string.IsNullOrEmpty(pageResult)) break;
                 }
-                if (string.IsNullOrEmpty(result2))
+                if (string.IsNullOrEmpty(pageResult))
                 {
                     Log.OutputInfo(string.Format("专辑[{0}]-[{1}]没有抓取成功 url:{2}", album.Name, i, pageUrl));
                     continue;
                 }
-                else if (!result2.Contains("viewer("))
+                else if (!pageResult.Contains("viewer("))
                 {
-                    Log.OutputInfo(string.Format("专辑[{0}]获取相片列表异常返回result2:{1}", album.Name, result2));
+                    Log.OutputInfo(string.Format("专辑[{0}]获取相片列表异常返回result2:{1}", album.Name, pageResult));
                     continue;
                 }
 
                 // Returning false here makes execute stop loading lists for the remaining albums.
                 // Photos already collected are still downloaded and reported.
-                if (result2.Contains("相册不存在或已被删除"))
+                if (pageResult.Contains("相册不存在或已被删除"))
                 {
                     task.remark = "任务异常中一个断";
                     GatherManager.Instance.MonitorCache.Enqueue(task.TargetQQ, task, "启用风险规避，不再加载相片列表");
@@ -774,34 +774,34 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                     ErrorMessage = "相册不存在或已被删除";
                     return false;
                 }
-                string str2 = StringHelper.getBlockContent(result2, "viewer(", ");");
-                JObject pageData = JObject.Parse(str2);
+                string pageText = StringHelper.getBlockContent(pageResult, "viewer(", ");");
+                JObject pageData = JObject.Parse(pageText);
                 if (pageData == null)
                 {
                     Log.OutputInfo(string.Format("专辑[{0}]相片列表解析失败", album.Name));
                 }
                 else
                 {
-                    JObject jo = pageData["data"] as JObject;
-                    if (jo != null)
+                    JObject photoData = pageData["data"] as JObject;
+                    if (photoData != null)
                     {
                         // The photo array is read from photoList, or from items when photoList is
                         // absent. If neither exists, the page is skipped.
-                        JArray array = jo["photoList"] as JArray;
-                        if (array == null)
+                        JArray photoArray = photoData["photoList"] as JArray;
+                        if (photoArray == null)
                         {
-                            Log.OutputInfo(string.Format("获取相片列表异常返回str2:{0}", str2));
-                            array = jo["items"] as JArray;
-                            if (array == null)
+                            Log.OutputInfo(string.Format("获取相片列表异常返回str2:{0}", pageText));
+                            photoArray = photoData["items"] as JArray;
+                            if (photoArray == null)
                             {
-                                Log.OutputInfo(string.Format("获取相片列表异常返回str3:{0}", str2));
+                                Log.OutputInfo(string.Format("获取相片列表异常返回str3:{0}", pageText));
                                 continue;
                             }
                         }
 
-                        for (int j = 0; j < array.Count; j++)
+                        for (int j = 0; j < photoArray.Count; j++)
                         {
-                            JObject photoJson = array[j] as JObject;
+                            JObject photoJson = photoArray[j] as JObject;
                             if (photoJson == null)
                             {
                                 // A non-object entry ends the rest of this page, not just this
