@@ -329,10 +329,9 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             // g_tk is computed by the loaded script from the skey cookie. Without that cookie,
             // skey stays empty.
             var g_tk = this.MSScriptControl.Run("getACSRFToken", ref args);
-            string url = "";
 
             // {3} (g_tk) is used twice, and {0} is the album domain taken from getDownloadInfo.
-            url = string.Format("{0}/cgi-bin/fcg_list_album_v3?g_tk={3}&callback=shine0_Callback&t={3}&hostUin={1}&uin={2}&appid=4&inCharset=utf-8&outCharset=utf-8&source=qzone5&plat=qzone&format=jsonp&notice=0&filter=1&handset=4&pageNumModeSort=40&pageNumModeClass=15&needUserInfo=1&idcNum=4&callbackFun=shine0", task.AlbumDomain, task.TargetQQ, task.LoginedQQ, g_tk);
+            string url = string.Format("{0}/cgi-bin/fcg_list_album_v3?g_tk={3}&callback=shine0_Callback&t={3}&hostUin={1}&uin={2}&appid=4&inCharset=utf-8&outCharset=utf-8&source=qzone5&plat=qzone&format=jsonp&notice=0&filter=1&handset=4&pageNumModeSort=40&pageNumModeClass=15&needUserInfo=1&idcNum=4&callbackFun=shine0", task.AlbumDomain, task.TargetQQ, task.LoginedQQ, g_tk);
 
             webRequest.IsUserProxy = false;
             webRequest.SetHeaderValue("Accept-Encoding", "");
@@ -666,14 +665,10 @@ namespace Obremex.QQAlbumBatchDownload.Gather
                 cc.Add(new Uri("http://ptlogin2.qq.com"), new Cookie("pt2gguin", cookie_val));
             }
 
-            string url = "";
+            string url = "{0}/cgi-bin/floruit?uin={5}&fuin={3}&appid=4&session={1}&inCharset=utf-8&outCharset=utf-8&source=qzone&plat=qzone&format=jsonp&sortOrder=1&idcNum=4&start=0&num=10&mode=0&sortOrder=1&pageStart=0&pageNum=15&callbackFun=viewer&_=1404498624896";
 
-            {
-                url = "{0}/cgi-bin/floruit?uin={5}&fuin={3}&appid=4&session={1}&inCharset=utf-8&outCharset=utf-8&source=qzone&plat=qzone&format=jsonp&sortOrder=1&idcNum=4&start=0&num=10&mode=0&sortOrder=1&pageStart=0&pageNum=15&callbackFun=viewer&_=1404498624896";
-
-                url = string.Format(url, task.PhotoListDomain, task.IdcNo, task.TargetQQ, album.Id, g_tk, task.LoginedQQ);
-                webRequest.getStringData(url, cc, Encoding.GetEncoding("UTF-8"));
-            }
+            url = string.Format(url, task.PhotoListDomain, task.IdcNo, task.TargetQQ, album.Id, g_tk, task.LoginedQQ);
+            webRequest.getStringData(url, cc, Encoding.GetEncoding("UTF-8"));
 
             // 从配置文件加载参数
             string sStep = AppGlobal.config.getValue("DelayAlbumCount");
