@@ -273,14 +273,14 @@ namespace Obremex.QQAlbumBatchDownload.Gather
         {
             string filename;
             
-            QQSpaceExPhoto p = new QQSpaceExPhoto();
-            p.Id = id;
+            QQSpaceExPhoto photo = new QQSpaceExPhoto();
+            photo.Id = id;
 
-            p.Url = url;
-            p.Name = CheckName(name);
-            p.ExtName = ".jpg";            
-            p.Description = desc;
-            p.UploadTime = DateTime.Parse(uploadtime);
+            photo.Url = url;
+            photo.Name = CheckName(name);
+            photo.ExtName = ".jpg";            
+            photo.Description = desc;
+            photo.UploadTime = DateTime.Parse(uploadtime);
 
             string fileTemplate = Obremex.CommonLib.App.Global.config.getValue("DownloadDir");//文件模板
             if (string.IsNullOrEmpty(fileTemplate))
@@ -291,11 +291,11 @@ namespace Obremex.QQAlbumBatchDownload.Gather
 
             filename = fileTemplate;
             
-            filename = filename.Replace("<%Photo%>", p.Name);
+            filename = filename.Replace("<%Photo%>", photo.Name);
             filename = filename.Replace("<%Description%>", CleanPathPart(desc));
             // Zero-padded to four digits: 7 gives "0007", and 12345 stays "12345".
             filename = filename.Replace("<%Num%>", string.Format("{0:D4}", index));                
-            filename = filename.Replace("<%UploadTime%>", p.UploadTime.HasValue ? p.UploadTime.Value.ToString("yyMMddHHmmss") : "");
+            filename = filename.Replace("<%UploadTime%>", photo.UploadTime.HasValue ? photo.UploadTime.Value.ToString("yyMMddHHmmss") : "");
             filename = filename.Replace("<%FileID%>", string.Format("{0}", id));
 
             string fileid = "";
@@ -316,16 +316,16 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             filename = filename.Replace("<%FID%>", fileid);
             filename = filename.Replace("<%ImgMD5%>", "");
 
-            string oldroot = Obremex.CommonLib.App.Global.config.getValue("SaveFolder");
-            if (string.IsNullOrEmpty(oldroot))
+            string saveRoot = Obremex.CommonLib.App.Global.config.getValue("SaveFolder");
+            if (string.IsNullOrEmpty(saveRoot))
             {
-                oldroot = @"Product";
+                saveRoot = @"Product";
                 
             }
  
             // NewFilepath puts the same relative path under a subfolder named after
             // GatherManager's LaunchTime, while Filepath stays directly under the root.
-            string newRoot = string.Format(@"{0}/{1}", oldroot, GatherManager.Instance.LaunchTime.ToString("yyyyMMddHHmmss"));
+            string newRoot = string.Format(@"{0}/{1}", saveRoot, GatherManager.Instance.LaunchTime.ToString("yyyyMMddHHmmss"));
             string albumDir = CleanPathPart(album.Name);
 
             // The TargetQQ folder appears only when it is set. For example, root "Product",
@@ -333,19 +333,19 @@ namespace Obremex.QQAlbumBatchDownload.Gather
             // "Product/T/Trip/0003.jpg".
             if (string.IsNullOrEmpty(task.TargetQQ))
             {
-                p.Filepath = string.Format(@"{0}/{1}/{2}{3}", oldroot, albumDir, filename, p.ExtName);
-                p.NewFilepath = string.Format(@"{0}/{1}/{2}{3}", newRoot, albumDir, filename, p.ExtName);
+                photo.Filepath = string.Format(@"{0}/{1}/{2}{3}", saveRoot, albumDir, filename, photo.ExtName);
+                photo.NewFilepath = string.Format(@"{0}/{1}/{2}{3}", newRoot, albumDir, filename, photo.ExtName);
             }
             else
             {
-                p.Filepath = string.Format(@"{0}/{1}/{2}/{3}{4}", oldroot, task.TargetQQ, albumDir, filename, p.ExtName);
-                p.NewFilepath = string.Format(@"{0}/{1}/{2}/{3}{4}", newRoot, task.TargetQQ, albumDir, filename, p.ExtName);
+                photo.Filepath = string.Format(@"{0}/{1}/{2}/{3}{4}", saveRoot, task.TargetQQ, albumDir, filename, photo.ExtName);
+                photo.NewFilepath = string.Format(@"{0}/{1}/{2}/{3}{4}", newRoot, task.TargetQQ, albumDir, filename, photo.ExtName);
             }
 
-            p.Plan = DownloadPlan.Plan;
-            p.Status = DownloadStatus.Plan;
+            photo.Plan = DownloadPlan.Plan;
+            photo.Status = DownloadStatus.Plan;
 
-            return p;
+            return photo;
         }//end create
     }
 
