@@ -49,10 +49,10 @@ namespace Obremex.QQAlbumBatchDownload
                 //启动时间
                 LaunchTime = DateTime.Now;
 
-                string sval= Obremex.CommonLib.App.Global.config.getValue("SleepTimeout");
+                string sleepTimeout= Obremex.CommonLib.App.Global.config.getValue("SleepTimeout");
                 // A missing or empty SleepTimeout falls back to 10000; a non-numeric value makes
                 // int.Parse throw.
-                int sleep = string.IsNullOrEmpty(sval) ? 10000 : int.Parse(sval);
+                int sleep = string.IsNullOrEmpty(sleepTimeout) ? 10000 : int.Parse(sleepTimeout);
                 mtmExecute.ChangeSleepTimeOut(sleep);
 
                 //添加工作线程
